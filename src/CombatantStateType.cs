@@ -1,0 +1,19 @@
+public enum CombatantStateType
+{
+    None,
+    Init,
+    Idle,
+    Idle1,
+    Stand,
+    Crouch,
+    Change,
+    Reload,
+    Goto,
+    Attack,
+    Aim,
+    Die,
+    Disappear,
+    DisappearFailed,
+    UseSkill,
+    Patrol
+}

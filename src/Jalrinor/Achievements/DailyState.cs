@@ -1,0 +1,9 @@
+namespace Jalrinor.Achievements
+{
+    public enum DailyState
+    {
+        UNAVAILABLE,
+        AVAILABLE,
+        REWARDED
+    }
+}

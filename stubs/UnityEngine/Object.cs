@@ -1,0 +1,137 @@
+// Stand-in for the Unity engine (not the engine itself): the scene is the list of live objects.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        internal bool destroyed;
+        internal bool keepOnLoad;
+
+        public virtual string name { get; set; }
+
+        // As in Unity, a destroyed object compares equal to null.
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = ReferenceEquals(a, null) || a.destroyed;
+            bool bNull = ReferenceEquals(b, null) || b.destroyed;
+            if (aNull || bNull)
+                return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return o != null;
+        }
+
+        public override bool Equals(object other)
+        {
+            return ReferenceEquals(this, other);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        public static void Destroy(Object obj)
+        {
+            if (obj == null || obj.destroyed)
+                return;
+            GameObject go = obj as GameObject;
+            if (go != null)
+            {
+                go.DestroyNow();
+                return;
+            }
+            Component c = obj as Component;
+            if (c != null)
+                c.gameObject.RemoveComponent(c);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? ((Component)target).gameObject;
+            go.transform.Root().gameObject.keepOnLoad = true;
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            Object[] all = FindObjectsOfType(type);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in GameObject.scene.ToArray())
+            {
+                if (type == typeof(GameObject))
+                    found.Add(go);
+                else
+                    foreach (Component c in go.components)
+                        if (type.IsInstanceOfType(c))
+                            found.Add(c);
+            }
+            return found.ToArray();
+        }
+
+        /// <summary>
+        /// Clones an object with its children and components; references inside the copied
+        /// hierarchy point at the copies, as in Unity.
+        /// </summary>
+        public static Object Instantiate(Object original)
+        {
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            GameObject copy = CloneTree(source, null, map);
+            foreach (KeyValuePair<Object, Object> pair in map)
+            {
+                Component c = pair.Value as Component;
+                if (c == null || c is Transform)
+                    continue;
+                for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        Object value = f.GetValue(c) as Object;
+                        if (value != null && map.ContainsKey(value))
+                            f.SetValue(c, map[value]);
+                    }
+            }
+            GameObject.Awaken(copy);
+            if (original is Component)
+                return map[original];
+            return copy;
+        }
+
+        static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
+        {
+            GameObject copy = new GameObject(source.name);
+            copy.activeSelf = source.activeSelf;
+            map[source] = copy;
+            map[source.transform] = copy.transform;
+            copy.transform.parent = parent;
+            copy.transform.localPosition = source.transform.localPosition;
+            copy.transform.localRotation = source.transform.localRotation;
+            copy.transform.localScale = source.transform.localScale;
+            foreach (Component c in source.components)
+            {
+                if (c is Transform)
+                    continue;
+                Component cc = c.CloneFor(copy);
+                map[c] = cc;
+            }
+            foreach (Transform child in source.transform.children.ToArray())
+                CloneTree(child.gameObject, copy.transform, map);
+            return copy;
+        }
+    }
+}
