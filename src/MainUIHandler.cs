@@ -3,11 +3,10 @@ using UnityEngine;
 using Jalrinor.UI;
 using com.veltevia.gameserver.shooter;
 using Jalrinor.Cs;
-using ShooterData;
+using static ShooterData;
 using Jalrinor.Excel;
 using Jalrinor.Events;
 using System.Linq;
-using com.veltevia.basket.async;
 
 /// <summary>
 /// Routes UI taps by event name to screen changes and tasks; taps are ignored until canClick is set

@@ -1,5 +1,3 @@
-using Handler;
-using ShooterData;
 using UnityEngine;
 using Jalrinor.Cs;
 using Jalrinor.UI;
@@ -12,7 +10,7 @@ public class MainUIStateChanger : MonoBehaviour {
 		ShooterUIManager.Instance.Next (mainParam.uiStateName, mainParam.messages);
 		// Back is enabled one unit later so the first screen is not left at once by an early Back
 		// press.
-		SingletonScript<Handler.Handler>.Instance.HandleDelay ((Message _) => {
+		SingletonScript<Handler>.Instance.HandleDelay ((Handler.Message _) => {
 			ShooterUIManager.Instance.canBack = true;
 		}, 1);
 	}

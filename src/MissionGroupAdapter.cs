@@ -1,5 +1,4 @@
 using UnityEngine;
-using ShooterData;
 using Jalrinor.UI;
 
 /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Yx.UI;
-using Excel;
-using Yx.Cs;
-using Com.Veltevia.Shooter.Excel;
+using Jalrinor.UI;
+using Jalrinor.Cs;
 using UnityEngine;
 
 public class NameInputState : AbsShooterDialogCoroutineUIState

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using Yx.UI;
-using Excel;
-using Yx.Cs;
-using Com.Veltevia.Shooter.Excel;
+using Jalrinor.UI;
+using Jalrinor.Cs;
 
 /// <summary>
 /// The weekly prize dialog resets its reward list once the base show coroutine completes.

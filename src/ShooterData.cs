@@ -18,8 +18,29 @@ public class ShooterData : Singleton<ShooterData>
 {
     public const string DATA_DIR = "SHOOTER_DATA_DIR";
 
+    /// <summary>
+    /// The keys of the UI states opened by name.
+    /// </summary>
+    public class GameObjectNames
+    {
+        public const string STATE_CASH = "STATE_CASH";
+        public const string STATE_ENERGY = "STATE_ENERGY";
+        public const string STATE_GOLD = "STATE_GOLD";
+        public const string STATE_LEVEL = "STATE_LEVEL";
+        public const string STATE_NET = "STATE_NET";
+        public const string STATE_PVP = "STATE_PVP";
+        public const string STATE_PVP_PRIZE = "STATE_PVP_PRIZE";
+        public const string STATE_PVP_REWARDED = "STATE_PVP_REWARDED";
+        public const string STATE_PVP_SHOP = "STATE_PVP_SHOP";
+        public const string STATE_SETTING = "STATE_SETTING";
+        public const string STATE_SHOP = "STATE_SHOP";
+        public const string STATE_SLYDER = "STATE_SLYDER";
+        public const string STATE_WEAPON = "STATE_WEAPON";
+    }
+
     static readonly Type[] TABLES = { typeof(DbInfo), typeof(ItemInfo), typeof(RewardInfo), typeof(AchievementInfo),
-        typeof(DailyChallengeInfo), typeof(DailyRewardInfo), typeof(CollectionInfo), typeof(AIInfo), typeof(CharacterInfo) };
+        typeof(DailyChallengeInfo), typeof(DailyRewardInfo), typeof(CollectionInfo), typeof(AIInfo), typeof(CharacterInfo),
+        typeof(MissionInfo), typeof(TaskInfo), typeof(WeaponInfo) };
 
     SqliteOrm db;
     Dictionary<Type, IList> tables = new Dictionary<Type, IList>();
@@ -42,6 +63,10 @@ public class ShooterData : Singleton<ShooterData>
                 db.Upgrade(type, ReadTable(type, shipped));
             }
             tables[type] = db.SelectAll(type);
+        }
+        foreach (TaskInfo task in SelectAll<TaskInfo>())
+        {
+            GetDataItem<MissionInfo>(task.MissionInfo_ID).taskInfos.Add(task);
         }
         // Achievements and daily challenges follow their GameContext keys from the start.
         foreach (AchievementInfo info in SelectAll<AchievementInfo>())
@@ -184,5 +209,78 @@ public class ShooterData : Singleton<ShooterData>
             }
         }
         return rewarded;
+    }
+
+    /// <summary>
+    /// Every mission, in table order.
+    /// </summary>
+    public List<MissionInfo> GetMissionInfos()
+    {
+        return SelectAll<MissionInfo>();
+    }
+
+    /// <summary>
+    /// The missions of a chapter (1-based).
+    /// </summary>
+    public List<MissionInfo> GetMissionInfos(int group)
+    {
+        return SelectAll<MissionInfo>().FindAll(m => m.mission_group == group);
+    }
+
+    /// <summary>
+    /// The objectives finished over all missions.
+    /// </summary>
+    public int GetMissionStarCount()
+    {
+        int count = 0;
+        foreach (MissionInfo mission in SelectAll<MissionInfo>())
+        {
+            count += mission.star;
+        }
+        return count;
+    }
+
+    /// <summary>
+    /// The 0-based index of the last chapter with an open mission.
+    /// </summary>
+    public int GetLatestMissionGroup()
+    {
+        int group = 1;
+        foreach (MissionInfo mission in SelectAll<MissionInfo>())
+        {
+            if (!mission.is_locked)
+            {
+                group = Math.Max(group, mission.mission_group);
+            }
+        }
+        return group - 1;
+    }
+
+    public WeaponInfo GetWeaponInfo(string id)
+    {
+        return GetDataItem<WeaponInfo>(id);
+    }
+
+    public WeaponInfo Weapon1()
+    {
+        return GetWeaponInfo(GameContext.Instance.player_weapon1);
+    }
+
+    public WeaponInfo Weapon2()
+    {
+        return GetWeaponInfo(GameContext.Instance.player_weapon2);
+    }
+
+    /// <summary>
+    /// The weapon on offer: the first one the player does not own, or null.
+    /// </summary>
+    public WeaponInfo GetSpecialSaleWeapon()
+    {
+        return SelectAll<WeaponInfo>().Find(w => !w.isOwned);
+    }
+
+    public static string GetMilitaryIcon(int rank)
+    {
+        return "icon_rank_" + rank;
     }
 }

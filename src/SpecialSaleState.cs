@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Jalrinor.Excel;
-using Com.Obdavel.Task;
-using Jalrinor.Cs.Log;
 
 /// <summary>
 /// Dialog state for the limited-time weapon offer. It expects a WeaponInfo as the first message.

@@ -72,6 +72,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in live)
                 if (b.enabled && b.started && !b.destroyed)
                     b.Call("LateUpdate");
+            Input.EndFrame();
         }
     }
 }

@@ -31,10 +31,43 @@ public static class Game
                 }
             }
         }
+        typeof(ShooterSceneParam).GetField("sParams", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Collections.Generic.Dictionary<string, ShooterSceneParam>());
         Time.timeScale = 1f;
         dataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "shooter-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable(ShooterData.DATA_DIR, dataDir);
         return dataDir;
+    }
+
+    /// <summary>A fresh game started as the host starts it, on the main menu.</summary>
+    public static void StartMain()
+    {
+        Reset();
+        Host.Scenes.Register();
+        Application.LoadLevel("ShooterMain");
+        Host.Player.Run(1.5f);
+    }
+
+    /// <summary>A tap, then the time a player takes before the next one.</summary>
+    public static void Tap(string name)
+    {
+        Assert.True(Host.Player.Tap(name), "not tappable: " + name);
+        Host.Player.Run(0.6f);
+    }
+
+    public static void Back()
+    {
+        Host.Player.Back();
+        Host.Player.Run(0.6f);
+    }
+
+    public static string State
+    {
+        get { return ShooterUIManager.Instance.currentStateName; }
+    }
+
+    public static string Text(string label)
+    {
+        return GameObjectPool.Instance.FindComponent<UILabel>(label).text;
     }
 
     /// <summary>Plays frames of the given length.</summary>

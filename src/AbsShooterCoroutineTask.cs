@@ -1,0 +1,5 @@
+using Jalrinor.Tasks;
+
+public abstract class AbsShooterCoroutineTask : AbsCoroutineTask
+{
+}

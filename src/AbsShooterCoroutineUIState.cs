@@ -1,0 +1,5 @@
+using Jalrinor.UI;
+
+public abstract class AbsShooterCoroutineUIState : AbsUIState
+{
+}

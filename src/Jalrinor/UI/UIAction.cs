@@ -1,0 +1,7 @@
+namespace Jalrinor.UI
+{
+    public enum UIAction
+    {
+        Click
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for NGUI: tweens the alpha of the widget, or else the panel, on the same object.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    protected override void OnUpdate(float factor)
+    {
+        float a = Mathf.Lerp(from, to, factor);
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null)
+        {
+            widget.alpha = a;
+            return;
+        }
+        UIPanel panel = GetComponent<UIPanel>();
+        if (panel != null)
+            panel.alpha = a;
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for NGUI: the base of drawn UI elements (alpha and colour only; nothing is drawn).
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    float mAlpha = 1f;
+    Color mColor = Color.white;
+
+    public float alpha
+    {
+        get { return mAlpha; }
+        set { mAlpha = value; }
+    }
+
+    public Color color
+    {
+        get { return mColor; }
+        set { mColor = value; }
+    }
+}

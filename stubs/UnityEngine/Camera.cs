@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine: a camera (nothing is rendered here).
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+    }
+}
