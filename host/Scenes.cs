@@ -13,6 +13,7 @@ namespace Host
         public static void Register()
         {
             Application.RegisterLevel("ShooterMain", BuildMain);
+            Application.RegisterLevel("ShooterPlaying", BuildPlaying);
         }
 
         static GameObject Go(string name, Transform parent)
@@ -78,16 +79,9 @@ namespace Host
             EnergyManager energy = EnergyManager.Instance;
             FreeRollManager rolls = FreeRollManager.Instance;
 
-            Transform root = Go("UIRoot", null).transform;
-            GameObject uiCamera = Go("UICamera", root);
-            uiCamera.AddComponent<Camera>();
-            uiCamera.AddComponent<UICamera>();
-            GameObject toaster = Go("UIToaster", root);
-            toaster.AddComponent<UIToaster>().label = Label("toast", toaster.transform);
-            Go("Camera", toaster.transform).AddComponent<Camera>();
-            UISprite black = Sprite("black", root);
-            black.gameObject.AddComponent<TweenAlpha>().enabled = false;
-            black.gameObject.SetActiveRecursively(false);
+            Transform root;
+            GameObject ui = Common(out root);
+            GameObject uiCamera = GameObjectPool.Instance.Find("UICamera");
             Go("player", null);
 
             // Main menu
@@ -100,7 +94,6 @@ namespace Host
             Label("SpecialSaleTime", main).gameObject.AddComponent<SpecialSaleTime>().time = GameObjectPool.Instance.FindComponent<UILabel>("SpecialSaleTime");
 
             // The _UI object carries the adapters of the screens.
-            GameObject ui = Go("_UI", root);
             WeaponSlot(ui, main, "mainmenu_01_btn05", 1);
 
             // Chapters and missions
@@ -219,6 +212,120 @@ namespace Host
             manager.AddComponent<ShooterUIManager>();
             manager.AddComponent<MainUIHandler>().canClick = true;
             manager.AddComponent<MainUIStateChanger>();
+        }
+
+        /// <summary>A widget with the tweens and anchor a result screen animates.</summary>
+        static UISprite Animated(string name, Transform parent)
+        {
+            UISprite sprite = Sprite(name, parent);
+            sprite.gameObject.AddComponent<UIAnchor>();
+            sprite.gameObject.AddComponent<TweenScale>().enabled = false;
+            sprite.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            return sprite;
+        }
+
+        /// <summary>The objectives: a text and a star each.</summary>
+        static void Objectives(Transform panel, string prefix, bool animated)
+        {
+            for (int i = 1; i <= 3; i++)
+            {
+                Label(prefix + "_txt0" + i, panel);
+                if (animated)
+                {
+                    Animated(prefix + "_star0" + i, panel);
+                }
+                else
+                {
+                    Sprite(prefix + "_star0" + i, panel);
+                }
+            }
+        }
+
+        /// <summary>Level, experience bar, experience and money gained.</summary>
+        static void Gains(Transform panel, string prefix)
+        {
+            Label(prefix + "_lv01", panel);
+            Sprite(prefix + "_progress01", panel);
+            Label(prefix + "_nub01", panel);
+            Label(prefix + "_nub02", panel);
+        }
+
+        static GameObject Common(out Transform root)
+        {
+            root = Go("UIRoot", null).transform;
+            GameObject uiCamera = Go("UICamera", root);
+            uiCamera.AddComponent<Camera>();
+            uiCamera.AddComponent<UICamera>();
+            GameObject toaster = Go("UIToaster", root);
+            toaster.AddComponent<UIToaster>().label = Label("toast", toaster.transform);
+            Go("Camera", toaster.transform).AddComponent<Camera>();
+            UISprite black = Sprite("black", root);
+            black.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            black.gameObject.SetActiveRecursively(false);
+            return Go("_UI", root);
+        }
+
+        static void BuildPlaying()
+        {
+            Transform root;
+            GameObject ui = Common(out root);
+
+            Transform pause = Panel("pause_01panel", root).transform;
+            Buttons(pause, "pause_01_btn01", "pause_01_btn02");
+            Objectives(pause, "pause_01", false);
+            Go("pause_01_progress01", pause).AddComponent<UISlider>();
+            Label("pause_01_nub101", pause);
+
+            Transform win = Panel("win_01panel", root).transform;
+            Buttons(win, "win_01_btn01", "win_01_btn02", "win_01_btn03");
+            Label("win_01_btn11", win);
+            Label("win_01_btn12", win);
+            Label("win_01_btn13", win);
+            Objectives(win, "win_01", true);
+            Sprite("win_01_card01", win);
+            Sprite("win_01_card02", win);
+            Sprite("win_01_card03", win);
+            Gains(win, "win_01");
+
+            Transform lose = Panel("lose_01panel", root).transform;
+            lose.gameObject.AddComponent<UIPanel>();
+            lose.gameObject.AddComponent<UIAnchor>();
+            lose.gameObject.AddComponent<TweenAnchor>().enabled = false;
+            lose.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            Buttons(lose, "lose_01_btn01", "lose_01_btn02");
+            Objectives(lose, "lose_01", false);
+            Gains(lose, "lose_01");
+
+            foreach (string result in new string[] { "pvpwin_01", "pvplose_01" })
+            {
+                Transform panel = Panel(result + "panel", root).transform;
+                Buttons(panel, result + "_btn01");
+                Sprite(result + "_icon", panel);
+                Label(result + "_name", panel);
+                Label(result + "_rank", panel);
+                Objectives(panel, result, false);
+            }
+
+            Transform levelup = Panel("levelup_01panel", root).transform;
+            Buttons(levelup, "levelup_01_btn01");
+            Animated("levelup_01_levelup01", levelup);
+            Sprite("levelup_01_money01", levelup).gameObject.AddComponent<UIAnchor>();
+            foreach (string label in new string[] { "levelup_01_txt03", "levelup_01_txt102", "levelup_01_txt103", "levelup_01_txt104", "levelup_01_txt105" })
+            {
+                Label(label, levelup);
+            }
+            LevelupAdapter levelupAdapter = ui.AddComponent<LevelupAdapter>();
+            levelupAdapter.level = Label("levelup_01_level", levelup);
+            levelupAdapter.rewardIcon = Sprite("levelup_01_icon", levelup);
+            levelupAdapter.rewardCount = Label("levelup_01_count", levelup);
+
+            GameObject warning = Go("warningpanel", root);
+            warning.AddComponent<UIPanel>().enabled = false;
+            warning.AddComponent<TweenAlpha>().enabled = false;
+
+            GameObject manager = Go("_UIManager", root);
+            manager.AddComponent<ShooterUIManager>();
+            manager.AddComponent<PlayingUIHandler>();
         }
 
         /// <summary>A weapon slot: a button carrying the weapon, with its icon.</summary>

@@ -20,6 +20,15 @@ public class LevelUp : AbsShooterCoroutineTask
 
     public bool showStar = false;
 
+    public LevelUp(string levelGo, string levelProgressGo, string expGo, string moneyGo, bool showStar)
+    {
+        this.levelGo = levelGo;
+        this.levelProgressGo = levelProgressGo;
+        this.expGo = expGo;
+        this.moneyGo = moneyGo;
+        this.showStar = showStar;
+    }
+
     public override System.Collections.IEnumerator OnProccess()
     {
         int player_exp_orig = Singleton<GameContext>.Instance.player_exp;

@@ -15,7 +15,7 @@ public class LevelupState : AbsShooterDialogCoroutineUIState
     /// Grants the reward up front, before any animation runs. The delayed steps fire at 0.1s,
     /// 0.75s, 1.5s and 1.7s after entry, and they are not cancelled if the dialog closes earlier.
     /// </summary>
-    public override System.Collections.IEnumerator Usurp(Yx.UI.AbsUIState state, params object[] messages)
+    public override System.Collections.IEnumerator Usurp(Jalrinor.UI.AbsUIState state, params object[] messages)
     {
         GameObjectPool.Instance.Find ("levelup_01panel").SetActiveRecursively (true);
         Adunion4Unity.Instance.HiddenVideoIcon ();
@@ -27,14 +27,14 @@ public class LevelupState : AbsShooterDialogCoroutineUIState
         // it.
         ShooterData.Instance.UpdateItemInfo ("Mission", item, levelup.count, true, true);
 
-        NGUIRes.SetText (levelupAdapter.level, "Level " + Yx.Cs.Singleton<GameContext>.Instance.player_level);
+        NGUIRes.SetText (levelupAdapter.level, "Level " + Jalrinor.Cs.Singleton<GameContext>.Instance.player_level);
         NGUIRes.SetIcon (levelupAdapter.rewardIcon, item.icon, true);
         NGUIRes.SetText (levelupAdapter.rewardCount, "+ " + levelup.count);
         // Hidden here and re-enabled in the 1.7s step, so the money widget appears together with
         // its halo effect.
         GameObjectPool.Instance.FindComponent<UIWidget> ("levelup_01_money01").enabled = false;
 
-        Yx.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
+        Jalrinor.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
             var scale = GameObjectPool.Instance.FindComponent<TweenScale> ("levelup_01_levelup01");
             var alpha = GameObjectPool.Instance.FindComponent<TweenAlpha> ("levelup_01_levelup01");
             scale.ResetToBeginning ();
@@ -43,14 +43,14 @@ public class LevelupState : AbsShooterDialogCoroutineUIState
             alpha.enabled = true;
         }, 0.1f);
 
-        Yx.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
+        Jalrinor.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
             // The time scale is forced back to 1 before each halo starts, so the particles play at
             // normal speed.
-            Yx.Cs.SingletonScript<ShooterGameTricker>.Instance.timeScale = 1;
-            Yx.Cs.Singleton<Yx.Tasks.TaskManager>.Instance.Submit (new UIParticleTask ("levelup_01_levelup01", "UIHalo101Loader", 1f));
+            Jalrinor.Cs.SingletonScript<ShooterGameTricker>.Instance.timeScale = 1;
+            Jalrinor.Cs.Singleton<Jalrinor.Tasks.TaskManager>.Instance.Submit (new UIParticleTask ("levelup_01_levelup01", "UIHalo101Loader", 1f));
         }, 0.75f);
 
-        Yx.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
+        Jalrinor.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
             GameObjectPool.Instance.FindComponent<UIWidget> ("levelup_01_money01").enabled = true;
             GameObjectPool.Instance.FindComponent<UIWidget> ("levelup_01_txt03").enabled = true;
             GameObjectPool.Instance.FindComponent<UIWidget> ("levelup_01_txt102").enabled = true;
@@ -71,23 +71,23 @@ public class LevelupState : AbsShooterDialogCoroutineUIState
             GameObjectPool.Instance.FindComponent<UIWidget> ("levelup_01_txt105").enabled = true;
         }, 1.70f);
 
-        Yx.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
-            Yx.Cs.SingletonScript<ShooterSoundManager>.Instance.PlayEffect ("fx_levelup", false);
+        Jalrinor.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
+            Jalrinor.Cs.SingletonScript<ShooterSoundManager>.Instance.PlayEffect ("fx_levelup", false);
         }, 0.75f);
 
-        Yx.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
-            Yx.Cs.SingletonScript<ShooterSoundManager>.Instance.PlayEffect ("fx_levelup1", false);
+        Jalrinor.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
+            Jalrinor.Cs.SingletonScript<ShooterSoundManager>.Instance.PlayEffect ("fx_levelup1", false);
         }, 1.5f);
     
-        Yx.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
-            Yx.Cs.SingletonScript<ShooterGameTricker>.Instance.timeScale = 1;
-            Yx.Cs.Singleton<Yx.Tasks.TaskManager>.Instance.Submit (new UIParticleTask ("levelup_01_money01", "UIHalo103Loader", 1f));
+        Jalrinor.Cs.SingletonScript<Handler>.Instance.HandleDelay (_ => {
+            Jalrinor.Cs.SingletonScript<ShooterGameTricker>.Instance.timeScale = 1;
+            Jalrinor.Cs.Singleton<Jalrinor.Tasks.TaskManager>.Instance.Submit (new UIParticleTask ("levelup_01_money01", "UIHalo103Loader", 1f));
         }, 1.70f);
 
         yield return null;
     }
 
-    public override System.Collections.IEnumerator Usurped(Yx.UI.AbsUIState state, params object[] messages)
+    public override System.Collections.IEnumerator Usurped(Jalrinor.UI.AbsUIState state, params object[] messages)
     {
         GameObjectPool.Instance.Find ("levelup_01panel").SetActiveRecursively (false);
         Debug.Log ("+++ IteratorD3");
@@ -124,7 +124,7 @@ public class LevelupState : AbsShooterDialogCoroutineUIState
     /// Restores the video icon that Usurp hid, because the panel is being covered rather than
     /// closed.
     /// </summary>
-    public override System.Collections.IEnumerator Suppressed(Yx.UI.AbsUIState state, params object[] messages)
+    public override System.Collections.IEnumerator Suppressed(Jalrinor.UI.AbsUIState state, params object[] messages)
     {
         GameObjectPool.Instance.Find ("levelup_01panel").SetActiveRecursively (false);
         Adunion4Unity.Instance.ShowVideoIcon ();

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Jalrinor.Cs;
-using Jalrinor.Cs.Log;
 using Jalrinor.UI;
 
 /// <summary>

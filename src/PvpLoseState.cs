@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Yx.UI;
-using Excel;
-using Yx.Cs;
-using Com.Veltevia.Shooter.Excel;
+using Jalrinor.UI;
+using Jalrinor.Cs;
 
 
 /// <summary>
@@ -90,7 +88,7 @@ public class PvpLoseState : AbsShooterPanelCoroutineUIState
 
 		// Granting runs on the thread handler and uses the same filter as the display, so what is
 		// granted matches what is shown.
-		Yx.Cs.SingletonScript<ThreadHandler>.Instance.Run(() =>
+		Jalrinor.Cs.SingletonScript<ThreadHandler>.Instance.Run(() =>
 			{
 				if (!"medal".Equals(reward1.ItemId) && !"score".Equals(reward1.ItemId) && !reward1.ItemId.Contains("PVP"))
 				{

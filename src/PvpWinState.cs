@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using Com.Obdavel.Task;
 
 using Jalrinor.Cs;
 using Jalrinor.Excel;
-using Jalrinor.Cs.Log;
 using Jalrinor.UI;
 
 /// <summary>

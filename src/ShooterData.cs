@@ -40,7 +40,7 @@ public class ShooterData : Singleton<ShooterData>
 
     static readonly Type[] TABLES = { typeof(DbInfo), typeof(ItemInfo), typeof(RewardInfo), typeof(AchievementInfo),
         typeof(DailyChallengeInfo), typeof(DailyRewardInfo), typeof(CollectionInfo), typeof(AIInfo), typeof(CharacterInfo),
-        typeof(MissionInfo), typeof(TaskInfo), typeof(WeaponInfo) };
+        typeof(MissionInfo), typeof(TaskInfo), typeof(WeaponInfo), typeof(Levelup) };
 
     SqliteOrm db;
     Dictionary<Type, IList> tables = new Dictionary<Type, IList>();
@@ -282,5 +282,99 @@ public class ShooterData : Singleton<ShooterData>
     public static string GetMilitaryIcon(int rank)
     {
         return "icon_rank_" + rank;
+    }
+
+    /// <summary>
+    /// The mission after this one in table order, or null after the last.
+    /// </summary>
+    public MissionInfo GetNextMissionInfo(string id)
+    {
+        List<MissionInfo> missions = SelectAll<MissionInfo>();
+        int index = missions.FindIndex(m => m.ID == id) + 1;
+        return index > 0 && index < missions.Count ? missions[index] : null;
+    }
+
+    /// <summary>
+    /// Every chapter ships with the game, so none needs a download.
+    /// </summary>
+    public bool IsNeedDownload(int group)
+    {
+        return false;
+    }
+
+    public bool IsDownloaded(int group)
+    {
+        return true;
+    }
+
+    Levelup LevelRow(int level)
+    {
+        return SelectAll<Levelup>().Find(l => l.level == level);
+    }
+
+    /// <summary>
+    /// The experience the player's level starts at.
+    /// </summary>
+    public int currentExpStep
+    {
+        get { return LevelRow(GameContext.Instance.player_level).exp; }
+    }
+
+    /// <summary>
+    /// The experience the next level starts at (past the last level, one more than its own).
+    /// </summary>
+    public int nextExpStep
+    {
+        get
+        {
+            Levelup next = LevelRow(GameContext.Instance.player_level + 1);
+            return next == null ? currentExpStep + 1 : next.exp;
+        }
+    }
+
+    /// <summary>
+    /// The level reached with this much experience, and its row; 0 when below every level.
+    /// </summary>
+    public int CalcPlayerInfo(int exp, out Levelup levelup)
+    {
+        levelup = null;
+        foreach (Levelup row in SelectAll<Levelup>())
+        {
+            if (row.exp <= exp && (levelup == null || row.level > levelup.level))
+            {
+                levelup = row;
+            }
+        }
+        return levelup == null ? 0 : levelup.level;
+    }
+
+    public Levelup GetLevelup()
+    {
+        return LevelRow(GameContext.Instance.player_level);
+    }
+
+    public Levelup GetLastLevelup()
+    {
+        return LevelRow(GameContext.Instance.player_level - 1) ?? GetLevelup();
+    }
+
+    List<string> pvpTasks = new List<string>();
+
+    /// <summary>
+    /// Notes a PvP task done (e.g. "defeat"); PushTask counts the noted ones in the player's
+    /// statistics (GameContext "st_pvp_" + task).
+    /// </summary>
+    public void JoinPvpTask(string key)
+    {
+        pvpTasks.Add(key);
+    }
+
+    public void PushTask()
+    {
+        foreach (string key in pvpTasks)
+        {
+            GameContext.Instance.SetKvPref<int>("st_pvp_" + key, GameContext.Instance.GetKvPref<int>("st_pvp_" + key) + 1);
+        }
+        pvpTasks.Clear();
     }
 }
