@@ -219,7 +219,7 @@ public class AIUavController : AICarrierController
 		running = false;
         navMeshAgent.enabled = false;
 
-		AICarrierController AIController = this;
+		AIUavController AIController = this;
 		if (AIController.aiInfo != null)
 		{
 			//目标飞行器被摧毁

@@ -5,10 +5,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Jalrinor.Excel;
 using Jalrinor.Cs;
-using Jalrinor.Weapon;
 using Jalrinor.Shooter.Skills;
 using Jalrinor.Shooter.Messages;
-using Jalrinor.Excel.Skill;
 using Jalrinor.Res;
 
 //角色公用控制脚本

@@ -3,7 +3,6 @@ using Jalrinor.Shooter.Skills;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AdUnion;
 using UniRx;
 using UnityEngine;
 using Jalrinor.Ai.BehaviorTree;

@@ -11,6 +11,9 @@ namespace UnityEngine
 
         internal List<Component> components = new List<Component>();
         internal bool activeSelf = true;
+
+        public string tag = "Untagged";
+        public int layer;
         internal bool inScene;
         Transform mTransform;
 

@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
+        public const float Infinity = float.PositiveInfinity;
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static int Max(int a, int b) { return Math.Max(a, b); }

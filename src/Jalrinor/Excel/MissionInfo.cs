@@ -45,7 +45,8 @@ namespace Jalrinor.Excel
 		public string win_condition;
 
 		/// <summary>
-		/// When it holds the mission is lost; the cause is the value of tmp_event_trigger.
+		/// When it holds the mission is lost; the cause (first of the messages) is the value of
+		/// tmp_event_trigger.
 		/// </summary>
 		[Column(Upgrade=true)]
 		public string lose_condition;
@@ -202,7 +203,7 @@ namespace Jalrinor.Excel
 
 		void OnLose(object[] messages)
 		{
-			onLose(new object[] { GameContext.Instance.GetValue("tmp_event_trigger") });
+			onLose(new object[] { GameContext.Instance.GetValue("tmp_event_trigger"), lose_condition });
 		}
 
 		static GameContextBoolCsExpression Listen(string condition, Action<object[]> callback)

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class AbsCameraAction : MonoBehaviour, ICameraAction
+{
+    public float cameraFov;
+}

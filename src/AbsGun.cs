@@ -1,0 +1,7 @@
+public class AbsGun : AbsWeapon
+{
+    public virtual float Interval
+    {
+        get { return 0.1f; }
+    }
+}

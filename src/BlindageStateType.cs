@@ -1,0 +1,6 @@
+public enum BlindageStateType
+{
+    None,
+    Idle,
+    Die
+}

@@ -1,0 +1,5 @@
+public enum CampType
+{
+    Player,
+    Enemy
+}

@@ -1,0 +1,6 @@
+public class ComboTag
+{
+    public void ComboTrigger()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FuncProgress : MonoBehaviour
+{
+    public FuncData<float> theData;
+}

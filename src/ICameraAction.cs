@@ -1,0 +1,6 @@
+/// <summary>
+/// A way of holding the player's camera.
+/// </summary>
+public interface ICameraAction
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something that fights.
+/// </summary>
+public interface ICombatant
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something that uses skills.
+/// </summary>
+public interface ISkillUser
+{
+}

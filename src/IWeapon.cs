@@ -1,0 +1,6 @@
+using Jalrinor.Excel;
+
+public interface IWeapon
+{
+    WeaponInfo GetWeaponInfo();
+}

@@ -1,0 +1,26 @@
+namespace Jalrinor.Shooter.Messages
+{
+    public enum MessageType
+    {
+        None,
+        Aim,
+        Aimed,
+        UnAimed,
+        AimedExtra,
+        IsTarget,
+        IsShow,
+        CanKill,
+        Hitted,
+        Damaged,
+        Explode,
+        Warning,
+        Shield,
+        UseSkill1,
+        UseSkill2,
+        UseSkill3,
+        UseSkillPassive,
+        UseHeal,
+        UseGrenade,
+        UseRpg
+    }
+}

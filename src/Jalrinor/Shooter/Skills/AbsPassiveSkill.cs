@@ -1,0 +1,6 @@
+namespace Jalrinor.Shooter.Skills
+{
+    public abstract class AbsPassiveSkill : AbsSkill
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalrinor.Shooter.Skills
+{
+    public class HealSkill : AbsSkill
+    {
+        public AbsCombatantController target;
+    }
+}

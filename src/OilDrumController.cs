@@ -1,0 +1,6 @@
+/// <summary>
+/// An explosive barrel.
+/// </summary>
+public class OilDrumController : AbsItem
+{
+}

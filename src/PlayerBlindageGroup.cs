@@ -1,0 +1,6 @@
+/// <summary>
+/// The player's covers.
+/// </summary>
+public class PlayerBlindageGroup : AbsSingletonBlindageGroup<PlayerBlindageGroup>
+{
+}

@@ -1,0 +1,5 @@
+using Jalrinor.Cs;
+
+public class PlayerCarrier : SingletonScript<PlayerCarrier>
+{
+}

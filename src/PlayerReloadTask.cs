@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayerReloadTask : AbsShooterNormalTask
+{
+
+    public PlayerReloadTask()
+    {
+
+    }
+
+    public override void OnProccess()
+    {
+    }
+}

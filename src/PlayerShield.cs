@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayerShield : AbsShooterNormalTask
+{
+
+    public PlayerShield()
+    {
+
+    }
+
+    public override void OnProccess()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Rotater : MonoBehaviour
+{
+    public bool start;
+}

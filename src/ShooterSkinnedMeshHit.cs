@@ -1,0 +1,4 @@
+public class ShooterSkinnedMeshHit : AbsShooterHit
+{
+    public string hitTag;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UICrossHairScaleTask : AbsShooterNormalTask
+{
+
+    public UICrossHairScaleTask()
+    {
+
+    }
+
+    public override void OnProccess()
+    {
+    }
+}
