@@ -52,6 +52,11 @@ namespace Host
         /// <summary>A finger drag over the screen, in pixels; it turns the player's view.</summary>
         public static void Drag(float dx, float dy)
         {
+            GameManager manager = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
+            if (manager != null && manager.inputController != null)
+            {
+                manager.inputController.OnDrag(null, new Vector2(dx, dy));
+            }
             Application.RunFrame(STEP);
         }
 

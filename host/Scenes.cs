@@ -14,12 +14,45 @@ namespace Host
         {
             Application.RegisterLevel("ShooterMain", BuildMain);
             Application.RegisterLevel("ShooterPlaying", BuildPlaying);
+            Resources.Register("Prefabs/NormalMission/PlayerWithCamera", BuildSoldier);
+            Resources.Register("Prefabs/CarrierMission/PlayerWithCamera", BuildTurret);
+            Resources.Register("Prefabs/CarrierMission/CarrierIn", delegate(GameObject root)
+            {
+                root.AddComponent<CarrierIn>();
+                Go("Carrier", root.transform);
+                Go("Camera", root.transform).AddComponent<Camera>();
+            });
+            Resources.Register("Prefabs/BulletTime", delegate(GameObject root)
+            {
+                BulletTime bulletTime = root.AddComponent<BulletTime>();
+                bulletTime.followCamera = Go("FollowCamera", root.transform).AddComponent<Camera>();
+                bulletTime.followCamera.gameObject.tag = "MainCamera";
+                bulletTime.followCamera.gameObject.AddComponent<NightVision>().enabled = false;
+                bulletTime.bulletTrans = Go("Bullet", root.transform).transform;
+                Go("Particles", root.transform).AddComponent<ParticleTimer>();
+            });
+            Resources.Register("Prefabs/Enemy/carrier_1", delegate(GameObject root) { BuildEnemy<AICarrierController>(root, new Vector3(3f, 2f, 5f)); });
+            Resources.Register("Prefabs/Enemy/uav_1", delegate(GameObject root)
+            {
+                AIUavController uav = BuildEnemy<AIUavController>(root, new Vector3(2f, 1f, 2f));
+                uav.uavAnimation = Go("model", Go("body", root.transform).transform).AddComponent<Animation>();
+            });
+            Resources.Register("Prefabs/Enemy/hostage_1", delegate(GameObject root)
+            {
+                root.AddComponent<CombatantAnimation>();
+                root.AddComponent<Animation>();
+                root.AddComponent<NavMeshAgent>();
+                Box(root, 9, new Vector3(1f, 2f, 1f));
+                root.AddComponent<AIHostageController>();
+            });
         }
 
         static GameObject Go(string name, Transform parent)
         {
             GameObject go = new GameObject(name);
             go.transform.parent = parent;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.identity;
             return go;
         }
 
@@ -319,6 +352,7 @@ namespace Host
             levelupAdapter.rewardIcon = Sprite("levelup_01_icon", levelup);
             levelupAdapter.rewardCount = Label("levelup_01_count", levelup);
 
+            BuildHud(root);
             GameObject warning = Go("warningpanel", root);
             warning.AddComponent<UIPanel>().enabled = false;
             warning.AddComponent<TweenAlpha>().enabled = false;
@@ -326,6 +360,191 @@ namespace Host
             GameObject manager = Go("_UIManager", root);
             manager.AddComponent<ShooterUIManager>();
             manager.AddComponent<PlayingUIHandler>();
+            BuildField();
+        }
+
+        static void Box(GameObject go, int layer, Vector3 size)
+        {
+            go.layer = layer;
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.size = size;
+            box.center = new Vector3(0f, size.y / 2f, 0f);
+        }
+
+        static AbsBlindage Cover(string name, Transform parent, float x, float z, float yaw)
+        {
+            GameObject cover = Go(name, parent);
+            cover.transform.position = new Vector3(x, 0f, z);
+            cover.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
+            return cover.AddComponent<AbsBlindage>();
+        }
+
+        /// <summary>An enemy vehicle: its controller, body, turret and gun.</summary>
+        static T BuildEnemy<T>(GameObject root, Vector3 size) where T : AICarrierController, new()
+        {
+            root.AddComponent<MeshRenderer>();
+            root.AddComponent<CombatantAnimation>();
+            root.AddComponent<Animation>();
+            root.AddComponent<NavMeshAgent>();
+            Box(root, 9, size);
+            Go("UITag", root.transform).transform.localPosition = new Vector3(0f, size.y + 1f, 0f);
+            T controller = root.AddComponent<T>();
+            controller.weaponTrans = Go("turret", root.transform).transform;
+            controller.weaponTrans.localPosition = new Vector3(0f, size.y + 0.5f, 0f);
+            controller.weapon = Go("gun", controller.weaponTrans).AddComponent<AbsGun>();
+            controller.weapon.firePosition = Go("fire", controller.weapon.transform).transform;
+            return controller;
+        }
+
+        /// <summary>The player's camera with its camera actions and image effects.</summary>
+        static void PlayerCamera(Transform root)
+        {
+            GameObject camera = Go("PlayerCamera", Go("Camera", root).transform);
+            camera.transform.localPosition = new Vector3(0f, 1.2f, 0f);
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<Animation>();
+            camera.AddComponent<BlurEffectWrapper>();
+            camera.AddComponent<NightVision>().enabled = false;
+            camera.AddComponent<NightVisionWrapper>();
+            camera.AddComponent<CameraAction>();
+        }
+
+        static Jalrinor.Excel.CharacterInfo PlayerInfo()
+        {
+            return ShooterData.Instance.GetDataItem<Jalrinor.Excel.CharacterInfo>("player");
+        }
+
+        static void BuildSoldier(GameObject root)
+        {
+            PlayerCamera(root.transform);
+            GameObject player = Go("player", root.transform);
+            player.AddComponent<CombatantAnimation>();
+            player.AddComponent<Animation>();
+            player.AddComponent<NavMeshAgent>();
+            Box(player, 8, new Vector3(1f, 2f, 1f));
+            Go("Bip001 Head", Go("Bip001 Neck", Go("Bip001 Spine1", Go("Bip001 Spine", Go("Bip001 Pelvis", Go("Bip001", player.transform).transform).transform).transform).transform).transform);
+            InputSoldierController soldier = player.AddComponent<InputSoldierController>();
+            soldier.characterInfo = PlayerInfo();
+            soldier.rightInfo.handTrans = Go("RightHand", player.transform).transform;
+            soldier.rightInfo.throwHandTrans = soldier.rightInfo.handTrans;
+            soldier.weaponBack = Go("WeaponBack", player.transform).transform;
+            // The soldier starts with weapons[0] in hand.
+            soldier.weaponIndex = 0;
+        }
+
+        static void BuildTurret(GameObject root)
+        {
+            PlayerCamera(root.transform);
+            GameObject carrier = Go("_PlayerCarrier", root.transform);
+            carrier.AddComponent<PlayerCarrier>();
+            GameObject player = Go("player", carrier.transform);
+            player.AddComponent<CombatantAnimation>();
+            player.AddComponent<Animation>();
+            player.AddComponent<NavMeshAgent>();
+            Box(player, 8, new Vector3(3f, 2f, 4f));
+            Go("carrier_body", player.transform);
+            InputCarrierController turret = player.AddComponent<InputCarrierController>();
+            turret.characterInfo = PlayerInfo();
+            turret.rotater = Go("gatling", player.transform).AddComponent<Rotater>();
+            turret.shieldGo = Go("shield", player.transform);
+            turret.shieldGo.AddComponent<Animation>();
+            turret.weapon = Go("gun", turret.rotater.transform).AddComponent<AbsGun>();
+            turret.weapon.firePosition = Go("fire", turret.weapon.transform).transform;
+            turret.weapon.weaponInfo = ShooterData.Instance.GetWeaponInfo("w_gatling");
+            turret.weapon.weaponInfo.currentCart = turret.weapon.weaponInfo.cart;
+        }
+
+        /// <summary>The HUD of a round.</summary>
+        static void BuildHud(Transform root)
+        {
+            Transform hud = Go("war_01panel", root).transform;
+            hud.gameObject.AddComponent<UIPanel>();
+            foreach (string label in new string[] { "war_01_time01", "war_01_hp", "war_01_cart" })
+            {
+                Label(label, hud);
+            }
+            Sprite("war_01_crosshair", hud).gameObject.AddComponent<TweenScale>().enabled = false;
+            foreach (string sprite in new string[] { "war_01_attacked", "war_01_gun01", "war_01_gun02", "war_01_reload", "war_01_ring_02", "war_01_bg01", "war_01_bg02",
+                "war_01_warning101", "war_01_warning102", "war_01_btn51box", "war_01_btn52box", "blood_low" })
+            {
+                Sprite(sprite, hud).enabled = false;
+            }
+            Buttons(hud, "war_01_btn51", "war_01_btn52", "war_01_change_01", "war_01_crouch_01", "war_01_shield_01");
+            foreach (string button in new string[] { "war_01_crouch_01", "war_01_shield_01" })
+            {
+                GameObjectPool.Instance.Find(button).AddComponent<BoxCollider>().enabled = false;
+            }
+            GameObjectPool.Instance.Find("war_01_shield_01").AddComponent<FuncProgress>();
+            for (int i = 1; i <= 3; i++)
+            {
+                Buttons(hud, "war_01_item_0" + i);
+                Sprite("war_01_item_bg_0" + i, hud);
+                Sprite("war_01_item_ring_0" + i, hud).gameObject.AddComponent<FuncProgress>();
+                Label("war_01_itemnub0" + i, hud);
+                Label("war_01_itemnub0" + i + "extra", hud);
+            }
+            foreach (string ui in new string[] { "war_01_sniperui", "war_01_idleui", "war_01_aimui" })
+            {
+                Go(ui, hud);
+            }
+            GameObject test = Go("testpanel", root);
+            test.AddComponent<UIPanel>();
+            Transform combo = Go("combo_01panel", root).transform;
+            combo.gameObject.AddComponent<UIPanel>();
+            Sprite("combo_01_headshot", combo).enabled = false;
+            UILabel comboText = Label("combo_01_combotxt01", combo);
+            comboText.gameObject.AddComponent<TweenStretchRelative>().enabled = false;
+            comboText.gameObject.AddComponent<UIStretch>();
+            Go("new_combo", combo);
+            UILabel damage = Label("damage", root);
+            damage.enabled = false;
+            damage.gameObject.AddComponent<UIAnchor>();
+            damage.gameObject.AddComponent<TweenAnchor>().enabled = false;
+            damage.gameObject.AddComponent<TweenStretchRelative>().enabled = false;
+            damage.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            Sprite("drop_item", root).enabled = false;
+            Label("drop_item_txt", root).enabled = false;
+            GameObject sniperWarning = Go("warningsniperpanel", root);
+            sniperWarning.AddComponent<UIPanel>().enabled = false;
+            sniperWarning.AddComponent<TweenAlpha>().enabled = false;
+            foreach (string info in new string[] { "enemy_info_01panel", "enemy_info_02panel" })
+            {
+                Transform panel = Panel(info, root).transform;
+                panel.gameObject.AddComponent<UIAnchor>();
+                Label(info + "_name", panel);
+                Label(info + "_hp", panel);
+            }
+        }
+
+        /// <summary>The battlefield: the mission's points and the player's covers.</summary>
+        static void BuildField()
+        {
+            GameObject game = Go("GameManager", null);
+            game.AddComponent<GameManager>();
+            GameObject commander = Go("_GameCommander", null);
+            commander.AddComponent<GameCommander>();
+            commander.AddComponent<AICampCommander>();
+            commander.AddComponent<PlayerCampCommader>();
+            Go("EffectsManager", null).AddComponent<EffectsManager>();
+            GameObject ground = Go("Ground", null);
+            ground.transform.position = new Vector3(0f, -1f, 0f);
+            Box(ground, 0, new Vector3(200f, 1f, 200f));
+            Transform terrain = Go("MissionTerrain", null).transform;
+            terrain.gameObject.AddComponent<MissionTerrain>();
+            Cover("sp1", terrain, -4f, 30f, 180f);
+            Cover("sp2", terrain, 4f, 32f, 180f);
+            Cover("mp_1", terrain, -8f, 24f, 180f);
+            Cover("mp_2", terrain, 8f, 24f, 180f);
+            Cover("mp_3", terrain, 0f, 20f, 180f);
+            Transform covers = Go("PlayerBlindageGroup", null).transform;
+            Cover("pc_1", covers, -5f, 0f, 0f);
+            AbsBlindage middle = Cover("pc_2", covers, 0f, 0f, 0f);
+            Cover("pc_3", covers, 5f, 0f, 0f);
+            PlayerBlindageGroup group = covers.gameObject.AddComponent<PlayerBlindageGroup>();
+            group.defaultBlindage = middle;
+            group.playerStart = Go("start", covers).transform;
+            group.playerStart.position = new Vector3(0f, 0f, -5f);
         }
 
         /// <summary>A weapon slot: a button carrying the weapon, with its icon.</summary>

@@ -10,7 +10,7 @@ using UnityEngine;
 /// The enemy camp: brings in the mission's AI rows at their spawn points once their gen condition
 /// holds (none: when the round starts; a whole number: that many seconds into it; else an
 /// expression over GameContext), counts their deaths and orders them to shoot at the player when
-/// their aim cooldown allows.
+/// their aim cooldown allows and the player shows from cover.
 /// </summary>
 public class AICampCommander : AbsCampCommander
 {
@@ -75,7 +75,7 @@ public class AICampCommander : AbsCampCommander
                 continue;
             }
             combatant.Target = player;
-            if (combatant.messageTickers.CountDownPercent(MessageType.Aim) >= 1f)
+            if (combatant.messageTickers.CountDownPercent(MessageType.Aim) >= 1f && player.Handle<bool>(combatant, MessageType.IsShow))
             {
                 combatant.messageTickers.Trigger(MessageType.Aim);
                 combatant.ChangeState(CombatantStateType.Attack);

@@ -219,6 +219,7 @@ public class AICarrierController : AbsCarrierController, IAIInfo
                 break;
         }
 
+        bool own = coroutine != null;
         if (coroutine == null)
         {
             coroutine = base.OnTick(stateType, input);
@@ -226,8 +227,8 @@ public class AICarrierController : AbsCarrierController, IAIInfo
 
         if (coroutine != null)
         {
-            // The event fires only when some coroutine will run, never for an unhandled state.
-            if (onItemEvent != null)
+            // The base handler tells its own states; only Patrol and UseSkill are told here.
+            if (own && onItemEvent != null)
             {
                 onItemEvent(this, stateType);
             }

@@ -1,3 +1,6 @@
+/// <summary>
+/// A piece of HUD kept by a combatant and refreshed from its Update.
+/// </summary>
 public abstract class AbsUITag
 {
     bool enabled;

@@ -1,3 +1,6 @@
+/// <summary>
+/// Aiming down the sights (aimFov).
+/// </summary>
 public class AimAction : AbsCameraAction
 {
 }

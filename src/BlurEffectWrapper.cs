@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Switches the blur effect of the camera it sits on (a flag here: nothing is drawn).
+/// </summary>
 public class BlurEffectWrapper : MonoBehaviour
 {
     bool effectEnabled;

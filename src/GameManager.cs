@@ -630,10 +630,8 @@ public class GameManager : SingletonScript<GameManager>
     }
 
     /// <summary>
-    /// When the timer stops, the round is posted as a loss. OnWin stops the timer too, so a win is
-    /// followed by a loss post. The 10 second GameOver guard only drops that loss post when it
-    /// arrives after the win has been accepted; type 5 posts its win right away and the other types
-    /// wait 2 seconds.
+    /// When the timer runs out, the round is posted as a loss. Stopping the timer (as OnWin does)
+    /// tells nothing.
     /// </summary>
     void OnTimerEvent(Timer.TimerEvent timerEvent)
     {

@@ -1,3 +1,6 @@
+/// <summary>
+/// Looking about from cover (idleFov).
+/// </summary>
 public class IdleAction : AbsCameraAction
 {
 }

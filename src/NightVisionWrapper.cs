@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Switches the night-vision effect of the camera it sits on.
+/// </summary>
 public class NightVisionWrapper : MonoBehaviour
 {
     bool effectEnabled;
@@ -7,6 +10,14 @@ public class NightVisionWrapper : MonoBehaviour
     public bool Enabled
     {
         get { return effectEnabled; }
-        set { effectEnabled = value; }
+        set
+        {
+            effectEnabled = value;
+            NightVision nightVision = GetComponent<NightVision>();
+            if (nightVision != null)
+            {
+                nightVision.enabled = value;
+            }
+        }
     }
 }

@@ -1,14 +1,14 @@
-using UnityEngine;
-
+/// <summary>
+/// The turret raises its pulse shield.
+/// </summary>
 public class PlayerShield : AbsShooterNormalTask
 {
-
-    public PlayerShield()
-    {
-
-    }
-
     public override void OnProccess()
     {
+        InputCarrierController turret = GameManager.Instance.inputController as InputCarrierController;
+        if (turret != null)
+        {
+            turret.Shield();
+        }
     }
 }

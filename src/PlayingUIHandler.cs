@@ -3,8 +3,10 @@ using Jalrinor.UI;
 using UnityEngine;
 
 /// <summary>
-/// The mission scene's UI handler: the scene opens on the playing screen; the pause and result
-/// screens' buttons resume, go back to the menu, play again or play the next mission.
+/// The mission scene's UI handler: the scene opens on the playing screen; the HUD buttons move
+/// the soldier between covers, use its skills, change its weapon and crouch, and holding F
+/// fires (the turret reads F itself); the pause and result screens' buttons resume, go back to
+/// the menu, play again or play the next mission.
 /// </summary>
 public class PlayingUIHandler : ShooterUIHandler
 {
@@ -13,11 +15,52 @@ public class PlayingUIHandler : ShooterUIHandler
         ShooterUIManager.Instance.Next("STATE_PLAYING");
     }
 
+    void Update()
+    {
+        if (GameManager.Instance.inputController is InputSoldierController)
+        {
+            if (Input.GetKeyDown(KeyCode.F))
+            {
+                Submit(new PlayerAttackTask(true));
+            }
+            else if (Input.GetKeyUp(KeyCode.F))
+            {
+                Submit(new PlayerAttackTask(false));
+            }
+        }
+    }
+
     public override bool OnHandleAction(UIAction uiAction, string actionValue, UIEvent uiEvent)
     {
         PlayingSceneParam param = ShooterSceneParam.GetSceneParam<PlayingSceneParam>("ShooterPlaying");
+        AbsCombatantController player = GameManager.Instance.inputController as AbsCombatantController;
         switch (uiEvent.name)
         {
+            case "war_01_btn51":
+            case "war_01_btn52":
+                if (player.blindage != null)
+                {
+                    player.ChangeState(CombatantStateType.Goto, "war_01_btn51".Equals(uiEvent.name) ? player.blindage.NextBlindage : player.blindage.LastBlindage);
+                }
+                break;
+            case "war_01_item_01":
+            case "war_01_item_02":
+            case "war_01_item_03":
+                int index = uiEvent.name[uiEvent.name.Length - 1] - '1';
+                if (player.IsSkillAvailable(index))
+                {
+                    player.ChangeState(CombatantStateType.UseSkill, player.GetSkill(index));
+                }
+                break;
+            case "war_01_change_01":
+                player.ChangeState(CombatantStateType.Change);
+                break;
+            case "war_01_crouch_01":
+                player.ChangeState(CombatantStateType.Crouch);
+                break;
+            case "war_01_shield_01":
+                Submit(new PlayerShield());
+                break;
             case "pause_01_btn01":
             case "levelup_01_btn01":
                 BackState();

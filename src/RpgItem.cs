@@ -1,3 +1,6 @@
+/// <summary>
+/// An RPG missile going off.
+/// </summary>
 public class RpgItem : AbsSkillItem
 {
 }

@@ -40,7 +40,7 @@ public class ShooterData : Singleton<ShooterData>
 
     static readonly Type[] TABLES = { typeof(DbInfo), typeof(ItemInfo), typeof(RewardInfo), typeof(AchievementInfo),
         typeof(DailyChallengeInfo), typeof(DailyRewardInfo), typeof(CollectionInfo), typeof(AIInfo), typeof(CharacterInfo),
-        typeof(MissionInfo), typeof(TaskInfo), typeof(WeaponInfo), typeof(Levelup) };
+        typeof(MissionInfo), typeof(TaskInfo), typeof(WeaponInfo), typeof(Levelup), typeof(SkillInfo) };
 
     SqliteOrm db;
     Dictionary<Type, IList> tables = new Dictionary<Type, IList>();

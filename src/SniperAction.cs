@@ -1,3 +1,6 @@
+/// <summary>
+/// Looking through a sniper scope (sniperFov).
+/// </summary>
 public class SniperAction : AbsCameraAction
 {
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Plays the crosshair's scale tween again from its start (a shot).
+/// </summary>
 public class UICrossHairScaleTask : AbsShooterNormalTask
 {
 
@@ -10,5 +13,11 @@ public class UICrossHairScaleTask : AbsShooterNormalTask
 
     public override void OnProccess()
     {
+        TweenScale tween = GameObjectPool.Instance.FindComponent<TweenScale>("war_01_crosshair");
+        if (tween != null)
+        {
+            tween.ResetToBeginning();
+            tween.enabled = true;
+        }
     }
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Shows or hides the aiming HUD ("war_01_aimui" and its children).
+/// </summary>
 public class UIShowAimUITask : AbsShooterNormalTask
 {
     bool show;
@@ -11,5 +14,10 @@ public class UIShowAimUITask : AbsShooterNormalTask
 
     public override void OnProccess()
     {
+        GameObject ui = GameObjectPool.Instance.Find("war_01_aimui");
+        if (ui != null)
+        {
+            ui.SetActiveRecursively(show);
+        }
     }
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Shows or hides the hip-fire HUD ("war_01_idleui" and its children).
+/// </summary>
 public class UIShowIdleUITask : AbsShooterNormalTask
 {
     bool show;
@@ -11,5 +14,10 @@ public class UIShowIdleUITask : AbsShooterNormalTask
 
     public override void OnProccess()
     {
+        GameObject ui = GameObjectPool.Instance.Find("war_01_idleui");
+        if (ui != null)
+        {
+            ui.SetActiveRecursively(show);
+        }
     }
 }

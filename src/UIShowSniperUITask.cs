@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Shows or hides the sniper scope HUD ("war_01_sniperui" and its children).
+/// </summary>
 public class UIShowSniperUITask : AbsShooterNormalTask
 {
     bool show;
@@ -11,5 +14,10 @@ public class UIShowSniperUITask : AbsShooterNormalTask
 
     public override void OnProccess()
     {
+        GameObject ui = GameObjectPool.Instance.Find("war_01_sniperui");
+        if (ui != null)
+        {
+            ui.SetActiveRecursively(show);
+        }
     }
 }

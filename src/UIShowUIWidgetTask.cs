@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Shows or hides the widget (sprite or label) on a named HUD object.
+/// </summary>
 public class UIShowUIWidgetTask : AbsShooterNormalTask
 {
     string goName;
@@ -13,5 +16,10 @@ public class UIShowUIWidgetTask : AbsShooterNormalTask
 
     public override void OnProccess()
     {
+        UIWidget widget = GameObjectPool.Instance.FindComponent<UIWidget>(goName);
+        if (widget != null)
+        {
+            widget.enabled = show;
+        }
     }
 }

@@ -1,7 +1,15 @@
+using System.Collections.Generic;
+using Jalrinor.Cs;
 using UnityEngine;
 
+/// <summary>
+/// Shows a warning widget for some real seconds.
+/// </summary>
 public class UIWarningTask : AbsShooterNormalTask
 {
+    // The latest showing of each widget; an earlier one does not hide a later one.
+    static Dictionary<string, int> sSerials = new Dictionary<string, int>();
+
     string goName;
     float duration;
 
@@ -13,5 +21,25 @@ public class UIWarningTask : AbsShooterNormalTask
 
     public override void OnProccess()
     {
+        UIWidget widget = GameObjectPool.Instance.FindComponent<UIWidget>(goName);
+        if (widget == null)
+        {
+            return;
+        }
+        widget.enabled = true;
+        int serial;
+        sSerials.TryGetValue(goName, out serial);
+        serial++;
+        sSerials[goName] = serial;
+        string key = goName;
+        SingletonScript<Handler>.Instance.HandleDelay(delegate(Handler.Message message)
+        {
+            int latest;
+            sSerials.TryGetValue(key, out latest);
+            if (latest == serial && widget != null)
+            {
+                widget.enabled = false;
+            }
+        }, duration);
     }
 }

@@ -1,6 +1,9 @@
 // Stand-in for NGUI: a text label.
+using UnityEngine;
+
 public class UILabel : UIWidget
 {
+    [SerializeField]
     string mText;
 
     public string text

@@ -23,10 +23,4 @@ public class UISlider : MonoBehaviour
         }
     }
 
-    internal override Component CloneFor(GameObject owner)
-    {
-        UISlider s = (UISlider)base.CloneFor(owner);
-        s.onChange = new List<EventDelegate>();
-        return s;
-    }
 }

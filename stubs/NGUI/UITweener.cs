@@ -69,10 +69,4 @@ public abstract class UITweener : MonoBehaviour
 
     protected abstract void OnUpdate(float factor);
 
-    internal override Component CloneFor(GameObject owner)
-    {
-        UITweener t = (UITweener)base.CloneFor(owner);
-        t.onFinished = new List<EventDelegate>();
-        return t;
-    }
 }

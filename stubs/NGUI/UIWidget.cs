@@ -3,7 +3,9 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
+    [SerializeField]
     float mAlpha = 1f;
+    [SerializeField]
     Color mColor = Color.white;
 
     public float alpha

@@ -46,12 +46,6 @@ namespace UnityEngine
             Play(animation);
         }
 
-        internal override Component CloneFor(GameObject owner)
-        {
-            Animation a = (Animation)base.CloneFor(owner);
-            a.states = new Dictionary<string, AnimationState>();
-            return a;
-        }
     }
 
     public class AnimationState

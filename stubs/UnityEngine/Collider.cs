@@ -5,9 +5,45 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>An axis-aligned box in world space.</summary>
+    public struct Bounds
+    {
+        Vector3 mCenter;
+        Vector3 mExtents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            mCenter = center;
+            mExtents = size / 2f;
+        }
+
+        public Vector3 center { get { return mCenter; } set { mCenter = value; } }
+        public Vector3 size { get { return mExtents * 2f; } set { mExtents = value / 2f; } }
+        public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
+        public Vector3 min { get { return mCenter - mExtents; } }
+        public Vector3 max { get { return mCenter + mExtents; } }
+
+        public bool Contains(Vector3 point)
+        {
+            Vector3 lo = min, hi = max;
+            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+        }
+
+        public override string ToString()
+        {
+            return "Center: " + mCenter + ", Extents: " + mExtents;
+        }
+    }
+
     public class Collider : Component
     {
         public bool enabled = true;
+
+        /// <summary>The world box the collider takes up; a plain collider is a point at its object.</summary>
+        public virtual Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
     }
 
     public class BoxCollider : Collider
@@ -15,16 +51,24 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
+        /// <summary>The box moved by the object's position and stretched by its local scale (rotation is ignored).</summary>
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.localScale;
+                return new Bounds(transform.position + center, new Vector3(size.x * s.x, size.y * s.y, size.z * s.z));
+            }
+        }
+
         internal Vector3 Min()
         {
-            Vector3 s = transform.localScale;
-            return transform.position + center - new Vector3(size.x * s.x, size.y * s.y, size.z * s.z) / 2f;
+            return bounds.min;
         }
 
         internal Vector3 Max()
         {
-            Vector3 s = transform.localScale;
-            return transform.position + center + new Vector3(size.x * s.x, size.y * s.y, size.z * s.z) / 2f;
+            return bounds.max;
         }
     }
 

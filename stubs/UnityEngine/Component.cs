@@ -41,13 +41,6 @@ namespace UnityEngine
             return gameObject.GetComponentsInChildren<T>();
         }
 
-        internal virtual Component CloneFor(GameObject owner)
-        {
-            Component c = (Component)MemberwiseClone();
-            c.gameObject = owner;
-            owner.components.Add(c);
-            return c;
-        }
 
         internal virtual void OnRemoved()
         {

@@ -79,6 +79,8 @@ namespace UnityEngine
         {
             T c = new T();
             c.gameObject = this;
+            if (c is MonoBehaviour)
+                InitLists(c);
             components.Add(c);
             Awaken(this);
             return c;
@@ -121,6 +123,16 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy)
                     return go;
             return null;
+        }
+
+        /// <summary>As Unity's serializer does, a script's serialized lists start empty, not null.</summary>
+        static void InitLists(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.FieldType.IsGenericType
+                        && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
         }
 
         internal void RemoveComponent(Component c)

@@ -75,14 +75,6 @@ namespace UnityEngine
             }
         }
 
-        internal override Component CloneFor(GameObject owner)
-        {
-            MonoBehaviour b = (MonoBehaviour)base.CloneFor(owner);
-            b.awoken = false;
-            b.started = false;
-            b.coroutines = new List<Coroutine>();
-            return b;
-        }
 
         internal override void OnRemoved()
         {

@@ -85,8 +85,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Clones an object with its children and components; references inside the copied
-        /// hierarchy point at the copies, as in Unity.
+        /// Clones an object with its children and components as Unity does: each component is made
+        /// new and gets the serialized fields (public or [SerializeField]: values, lists, arrays,
+        /// [Serializable] classes) of the original; references into the copied hierarchy point at
+        /// the copies.
         /// </summary>
         public static Object Instantiate(Object original)
         {
@@ -94,18 +96,8 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
-            {
-                Component c = pair.Value as Component;
-                if (c == null || c is Transform)
-                    continue;
-                for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        Object value = f.GetValue(c) as Object;
-                        if (value != null && map.ContainsKey(value))
-                            f.SetValue(c, map[value]);
-                    }
-            }
+                if (pair.Key is Component && !(pair.Key is Transform))
+                    CopyFields(pair.Key, pair.Value, typeof(Component), map, 0);
             GameObject.Awaken(copy);
             if (original is Component)
                 return map[original];
@@ -116,6 +108,8 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.activeSelf = source.activeSelf;
+            copy.tag = source.tag;
+            copy.layer = source.layer;
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.parent = parent;
@@ -126,12 +120,57 @@ namespace UnityEngine
             {
                 if (c is Transform)
                     continue;
-                Component cc = c.CloneFor(copy);
+                Component cc = (Component)Activator.CreateInstance(c.GetType());
+                cc.gameObject = copy;
+                copy.components.Add(cc);
                 map[c] = cc;
             }
             foreach (Transform child in source.transform.children.ToArray())
                 CloneTree(child.gameObject, copy.transform, map);
             return copy;
+        }
+
+        static void CopyFields(object source, object copy, Type stop, Dictionary<Object, Object> map, int depth)
+        {
+            for (Type t = source.GetType(); t != stop && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && Serialized(f.FieldType))
+                        f.SetValue(copy, CopyValue(f.GetValue(source), map, depth));
+        }
+
+        static bool Serialized(Type t)
+        {
+            if (typeof(Delegate).IsAssignableFrom(t))
+                return false;
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsArray
+                || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || t.IsDefined(typeof(SerializableAttribute), false);
+        }
+
+        static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+        {
+            if (value == null || value is string || value.GetType().IsValueType)
+                return value;
+            Object o = value as Object;
+            if (!ReferenceEquals(o, null))
+                return map.ContainsKey(o) ? map[o] : o;
+            if (depth > 8)
+                return value;
+            System.Collections.IList list = value as System.Collections.IList;
+            if (list != null)
+            {
+                System.Collections.IList copy = value is Array ? (System.Collections.IList)Array.CreateInstance(value.GetType().GetElementType(), list.Count) : (System.Collections.IList)Activator.CreateInstance(value.GetType());
+                for (int i = 0; i < list.Count; i++)
+                {
+                    if (copy is Array)
+                        copy[i] = CopyValue(list[i], map, depth + 1);
+                    else
+                        copy.Add(CopyValue(list[i], map, depth + 1));
+                }
+                return copy;
+            }
+            object instance = Activator.CreateInstance(value.GetType());
+            CopyFields(value, instance, typeof(object), map, depth + 1);
+            return instance;
         }
     }
 }

@@ -106,9 +106,5 @@ namespace UnityEngine
             return mParent == null ? this : mParent.Root();
         }
 
-        internal override Component CloneFor(GameObject owner)
-        {
-            return owner.transform;
-        }
     }
 }

@@ -33,6 +33,8 @@ public static class Game
         }
         typeof(ShooterSceneParam).GetField("sParams", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Collections.Generic.Dictionary<string, ShooterSceneParam>());
         Time.timeScale = 1f;
+        // A device has been up a while before a round ends: GameOver drops one within 10 s of 0.
+        Application.RunFrame(10f);
         dataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "shooter-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable(ShooterData.DATA_DIR, dataDir);
         return dataDir;

@@ -67,9 +67,12 @@ public class MenuTests
         Assert.StartsWith("AK-47 DMG 20", Game.Text("weapon_01_info"));
         Game.Tap("weapon_01_btn51");
         Assert.StartsWith("SVD", Game.Text("weapon_01_info"));
-        Game.Tap("weapon_01_btn52");
-        Game.Tap("weapon_01_btn52");
+        Game.Tap("weapon_01_btn51");
         Assert.StartsWith("M4A1 (not owned)", Game.Text("weapon_01_info"));
+        Game.Tap("weapon_01_btn52");
+        Game.Tap("weapon_01_btn52");
+        Game.Tap("weapon_01_btn52");
+        Assert.StartsWith("Gatling", Game.Text("weapon_01_info"));
         Game.Tap("weapon_01_btn51");
 
         Game.Tap("weapon_01_panel51/weapon_01_btn31");
