@@ -530,6 +530,10 @@ namespace Host
             GameObject ground = Go("Ground", null);
             ground.transform.position = new Vector3(0f, -1f, 0f);
             Box(ground, 0, new Vector3(200f, 1f, 200f));
+            // The far side of the field, so a look straight ahead lands somewhere.
+            GameObject backdrop = Go("Backdrop", null);
+            backdrop.transform.position = new Vector3(0f, -10f, 60f);
+            Box(backdrop, 0, new Vector3(200f, 40f, 1f));
             Transform terrain = Go("MissionTerrain", null).transform;
             terrain.gameObject.AddComponent<MissionTerrain>();
             Cover("sp1", terrain, -4f, 30f, 180f);

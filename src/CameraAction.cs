@@ -11,7 +11,6 @@ public class CameraAction : SingletonScript<CameraAction>
     public AbsCameraAction currentAction;
 
     public float maxPitch = 60f;
-    public float recoilDegrees = 10f;
     public float shakeScale;
     public float acc;
     public AnimInfo animInfo;
@@ -92,12 +91,12 @@ public class CameraAction : SingletonScript<CameraAction>
     }
 
     /// <summary>
-    /// Kicks the camera up by value * 10 degrees.
+    /// Kicks the camera up by value degrees; the player drags it back down.
     /// </summary>
     public void Recoil(float value)
     {
         Vector3 angles = transform.localEulerAngles;
-        float pitch = Mathf.Clamp(Signed(angles.x) - value * recoilDegrees, -maxPitch, maxPitch);
+        float pitch = Mathf.Clamp(Signed(angles.x) - value, -maxPitch, maxPitch);
         transform.localEulerAngles = new Vector3(pitch, angles.y, angles.z);
     }
 
