@@ -20,7 +20,9 @@ namespace Host
             {
                 root.AddComponent<CarrierIn>();
                 Go("Carrier", root.transform);
-                Go("Camera", root.transform).AddComponent<Camera>();
+                GameObject camera = Go("Camera", root.transform);
+                camera.tag = "MainCamera";
+                camera.AddComponent<Camera>();
             });
             Resources.Register("Prefabs/BulletTime", delegate(GameObject root)
             {
