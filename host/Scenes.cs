@@ -38,6 +38,8 @@ namespace Host
             {
                 AIUavController uav = BuildEnemy<AIUavController>(root, new Vector3(2f, 1f, 2f));
                 uav.uavAnimation = Go("model", Go("body", root.transform).transform).AddComponent<Animation>();
+                // The drone hovers at 1.5 to 2.5 m.
+                root.GetComponent<BoxCollider>().center = new Vector3(0f, 2f, 0f);
             });
             Resources.Register("Prefabs/Enemy/hostage_1", delegate(GameObject root)
             {

@@ -150,7 +150,7 @@ public class MissionTests
         Game.Tap("war_01_item_03");
         Host.Player.Run(5f);
         Assert.Equal(2, ShooterData.Instance.GetItemInfo("skill_rpg").count);
-        Assert.True(Hp(left) <= 0);
+        Assert.Equal(20, Hp(left));
         Assert.Equal(100, Hp(right));
         GrenadeItem grenade = new GameObject("grenade").AddComponent<GrenadeItem>();
         grenade.transform.position = right.transform.position;

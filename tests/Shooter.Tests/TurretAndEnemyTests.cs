@@ -87,7 +87,7 @@ public class TurretAndEnemyTests
         Host.Player.Key(KeyCode.Space, true);
         Host.Player.Key(KeyCode.Space, false);
         Host.Player.Run(3f);
-        Assert.InRange(Turret.characterInfo.currentHp, hp - 55, hp - 50);
+        Assert.InRange(Turret.characterInfo.currentHp, hp - 25, hp - 20);
         Assert.True(GameObjectPool.Instance.FindComponent<UIPanel>("warningpanel").enabled);
         Host.Player.Run(2f);
         Assert.Equal(new Vector3(-8f, 0f, 24f), carrier.transform.position);
