@@ -90,7 +90,8 @@ namespace Host
             foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
             {
                 GameObject go = (GameObject)o;
-                if ((go.name.EndsWith("panel") || panelNames.Contains(go.name)) && go.active)
+                UIPanel panel = go.GetComponent<UIPanel>();
+                if ((go.name.EndsWith("panel") || panelNames.Contains(go.name)) && go.active && (panel == null || panel.enabled))
                 {
                     panels.Add(go.name);
                 }

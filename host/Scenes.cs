@@ -118,7 +118,6 @@ namespace Host
 
             Transform root;
             GameObject ui = Common(out root);
-            GameObject uiCamera = GameObjectPool.Instance.Find("UICamera");
             Go("player", null);
 
             // Main menu
@@ -138,7 +137,6 @@ namespace Host
             Buttons(level, "level_01_btn01", "level_01_btn51", "level_01_btn52", "level_01_label21", "level_01_star01");
             Frames(level, "level_01");
             MissionGroupAdapter groups = ui.AddComponent<MissionGroupAdapter>();
-            groups.uiCamera = uiCamera.GetComponent<Camera>();
             groups.startCountLabel = Label("level_01_starcount", level);
             groups.chapter = Label("level_01_chapter", level);
             groups.next = Sprite("level_01_next", level);
@@ -222,7 +220,6 @@ namespace Host
             ui.AddComponent<PartFragAdapter>().list = Label("missiondialog_list", frag);
             Dialog("LoseGuideDialog", Panel("loseguide_dialogpanel", root).transform, "loseguide_01_btn01", "loseguide_01_btn02");
             Dialog("LoseGuide1Dialog", Panel("loseguide1_dialogpanel", root).transform, "loseguide1_01_btn01", "loseguide1_01_btn02");
-            Buttons(Panel("chestreward_dialogpanel", root).transform, "chestreward1_dialog_btn01", "chestreward5_dialog_btn01");
 
             // PvP
             Transform pvp = Panel("pvppanel", root).transform;

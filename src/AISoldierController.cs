@@ -6,7 +6,7 @@ using Jalrinor.Excel;
 /// A computer-run soldier: its AI row's timed and warning triggers that name a mission point send
 /// it to that cover.
 /// </summary>
-public class AISoldierController : AbsSoldierController, IAIInfo
+public abstract class AISoldierController : AbsSoldierController, IAIInfo
 {
     AIInfo aiInfo;
 
@@ -52,26 +52,6 @@ public class AISoldierController : AbsSoldierController, IAIInfo
                 }
             }
         }
-    }
-
-    public override IEnumerator AimC()
-    {
-        yield return null;
-    }
-
-    public override IEnumerator AttackC()
-    {
-        yield return null;
-    }
-
-    public override IEnumerator ChangeC()
-    {
-        yield return null;
-    }
-
-    public override IEnumerator UseSkillC(AbsSkill skill)
-    {
-        yield return null;
     }
 
     public override IEnumerator ReloadC(IWeapon weapon)

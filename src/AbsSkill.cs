@@ -182,7 +182,6 @@ public abstract class AbsSkill
         GameObject go = new GameObject(name);
         go.transform.position = position;
         T item = go.AddComponent<T>();
-        item.selfTransform = go.transform;
         if (Owner != null)
         {
             item.camp = Owner.camp;

@@ -24,6 +24,7 @@ public abstract class AbsSoldierController : AbsCombatantController
             AbsWeapon.CreateWeapon(RPG, delegate(AbsWeapon weapon)
             {
                 rpg = weapon;
+                rpg.transform.parent = transform;
                 rpg.gameObject.SetActiveRecursively(false);
             });
         }

@@ -13,22 +13,6 @@ public class BulletTime : MonoBehaviour
     public float followDistance = 1f;
     public float afterHitTime = 0.5f;
 
-    void Awake()
-    {
-        if (followCamera == null)
-        {
-            Transform cameraTrans = transform.Find("FollowCamera");
-            if (cameraTrans != null)
-            {
-                followCamera = cameraTrans.GetComponent<Camera>();
-            }
-        }
-        if (bulletTrans == null)
-        {
-            bulletTrans = transform.Find("Bullet");
-        }
-    }
-
     public void Shoot(AbsWeapon weapon, Vector3 point, Action<BulletTime> onStart, Action<BulletTime> onHit, Action<BulletTime> onEnd, float duration)
     {
         StartCoroutine(ShootC(weapon, point, onStart, onHit, onEnd, duration));

@@ -12,19 +12,6 @@ public class CarrierIn : SingletonScript<CarrierIn>
     public float totalTime = 3f;
     public float distance = 15f;
 
-    public override void Awake()
-    {
-        base.Awake();
-        if (carrierTrans == null)
-        {
-            carrierTrans = transform.Find("Carrier");
-        }
-        if (cameraTrans == null)
-        {
-            cameraTrans = transform.Find("Camera");
-        }
-    }
-
     public void StartCarrierIn()
     {
         StartCoroutine(CarrierInC());

@@ -7,14 +7,12 @@ using UnityEngine;
 public class EnemyTag : AbsUITag
 {
     public bool isScannable;
-    public bool isSniperMission;
 
     AbsCombatantController owner;
     Camera camera;
     Transform tagTrans;
     GameObject panel;
     Jalrinor.Excel.CharacterInfo characterInfo;
-    AIInfo aiInfo;
     UIAnchor anchor;
     UILabel nameLabel;
     UILabel hpLabel;
@@ -26,9 +24,7 @@ public class EnemyTag : AbsUITag
         this.tagTrans = tagTrans;
         this.panel = panel;
         this.characterInfo = characterInfo;
-        this.aiInfo = aiInfo;
         this.isScannable = isScannable;
-        this.isSniperMission = isSniperMission;
 
         if (panel != null)
         {

@@ -166,11 +166,14 @@ public class GameContext : Singleton<GameContext>
     }
 
     /// <summary>
-    /// Starts a round: the og_ counters and the round's script keys go back to their defaults.
+    /// Starts a round: the og_ counters, the round's earnings and its script keys go back to their
+    /// defaults.
     /// </summary>
     public void Prepare()
     {
         OgReset();
+        player_exp_tmp = 0;
+        player_money_tmp = 0;
         values.Remove("tmp_event_trigger");
         values.Remove("carrier_gen");
     }

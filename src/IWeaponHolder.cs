@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Something that holds weapons; a weapon in use calls it back for each shot.
 /// </summary>
@@ -16,10 +14,4 @@ public interface IWeaponHolder
     void Damage(IWeapon weapon);
 
     void Reload(IWeapon weapon);
-
-    bool IsShowFire();
-
-    bool IsShowTrajectory();
-
-    Vector3 GetAimPosition();
 }

@@ -8,13 +8,11 @@ public class IntOperator : AbsOperator
 {
     public string key;
     public int value;
-    public ValueType valueType;
 
     public IntOperator(string key, int value, ValueType valueType, params object[] messages)
     {
         this.key = key;
         this.value = value;
-        this.valueType = valueType;
         this.messages = messages;
     }
 

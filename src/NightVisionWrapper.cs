@@ -5,14 +5,10 @@ using UnityEngine;
 /// </summary>
 public class NightVisionWrapper : MonoBehaviour
 {
-    bool effectEnabled;
-
     public bool Enabled
     {
-        get { return effectEnabled; }
         set
         {
-            effectEnabled = value;
             NightVision nightVision = GetComponent<NightVision>();
             if (nightVision != null)
             {

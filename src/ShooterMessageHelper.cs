@@ -22,7 +22,7 @@ public static class ShooterMessageHelper
         return new CoroutineSwitch(objects);
     }
 
-    static bool Find<A>(object[] objects, out A found)
+    internal static bool Find<A>(object[] objects, out A found)
     {
         if (objects != null)
         {

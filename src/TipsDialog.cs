@@ -9,23 +9,17 @@ public class TipsDialog : MonoBehaviour
 {
     public class Message
     {
-        public string title;
         public string content;
-        public string icon;
         public string button;
         public Action ok;
         public Action cancel;
-        public bool cancelable;
 
         public Message(string title, string content, string icon, string button, Action ok, Action cancel, bool cancelable)
         {
-            this.title = title;
             this.content = content;
-            this.icon = icon;
             this.button = button;
             this.ok = ok;
             this.cancel = cancel;
-            this.cancelable = cancelable;
         }
     }
 

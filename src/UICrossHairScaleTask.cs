@@ -5,12 +5,6 @@ using UnityEngine;
 /// </summary>
 public class UICrossHairScaleTask : AbsShooterNormalTask
 {
-
-    public UICrossHairScaleTask()
-    {
-
-    }
-
     public override void OnProccess()
     {
         TweenScale tween = GameObjectPool.Instance.FindComponent<TweenScale>("war_01_crosshair");

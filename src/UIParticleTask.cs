@@ -11,12 +11,11 @@ public class UIParticleTask : AbsShooterCoroutineTask
     string loader;
     float time;
 
-    public UIParticleTask(string goName, string loader, float time) : this(GameObjectPool.Instance.Find(goName).GetComponent<UIAnchor>(), loader, time)
+    public UIParticleTask(string goName, string loader, float time)
     {
-        if (widget == null)
-        {
-            widget = GameObjectPool.Instance.Find(goName).transform;
-        }
+        this.widget = GameObjectPool.Instance.Find(goName).transform;
+        this.loader = loader;
+        this.time = time;
     }
 
     public UIParticleTask(UIAnchor anchor, string loader, float time)

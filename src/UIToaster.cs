@@ -7,11 +7,9 @@ using UnityEngine;
 public class UIToaster : SingletonScript<UIToaster>
 {
     public UILabel label;
-    public string text;
 
     public void Toast(string text)
     {
-        this.text = text;
         if (label != null)
         {
             label.text = text;

@@ -31,11 +31,10 @@ public class UIWarningTask : AbsShooterNormalTask
         sSerials.TryGetValue(goName, out serial);
         serial++;
         sSerials[goName] = serial;
-        string key = goName;
         SingletonScript<Handler>.Instance.HandleDelay(delegate(Handler.Message message)
         {
             int latest;
-            sSerials.TryGetValue(key, out latest);
+            sSerials.TryGetValue(goName, out latest);
             if (latest == serial && widget != null)
             {
                 widget.enabled = false;

@@ -1,12 +1,9 @@
-// Stand-in for the video-ads SDK counter: counts the videos watched today; no ad is ever shown.
+// Stand-in for the video-ads SDK counter: no ad is ever shown, so there is nothing to count.
 using Jalrinor.Cs;
 
 public class ShooterVideoAds : Singleton<ShooterVideoAds>
 {
-    public int watched;
-
     public void Reset()
     {
-        watched = 0;
     }
 }

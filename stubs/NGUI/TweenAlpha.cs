@@ -1,4 +1,4 @@
-// Stand-in for NGUI: tweens the alpha of the widget, or else the panel, on the same object.
+// Stand-in for NGUI: tweens the alpha of the widget on the same object.
 using UnityEngine;
 
 public class TweenAlpha : UITweener
@@ -8,15 +8,10 @@ public class TweenAlpha : UITweener
 
     protected override void OnUpdate(float factor)
     {
-        float a = Mathf.Lerp(from, to, factor);
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null)
         {
-            widget.alpha = a;
-            return;
+            widget.alpha = Mathf.Lerp(from, to, factor);
         }
-        UIPanel panel = GetComponent<UIPanel>();
-        if (panel != null)
-            panel.alpha = a;
     }
 }

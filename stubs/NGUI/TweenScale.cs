@@ -1,13 +1,10 @@
-// Stand-in for NGUI: tweens the local scale of the object.
+// Stand-in for NGUI: a scale tween; the game only replays it (the crosshair's kick, the level-up
+// text), so it has no scale of its own to set.
 using UnityEngine;
 
 public class TweenScale : UITweener
 {
-    public Vector3 from = Vector3.one;
-    public Vector3 to = Vector3.one;
-
     protected override void OnUpdate(float factor)
     {
-        transform.localScale = Vector3.Lerp(from, to, factor);
     }
 }

@@ -1,7 +1,6 @@
-// Stand-in for NGUI: a panel that groups widgets and fades them together.
+// Stand-in for NGUI: a panel that groups widgets; it is shown while enabled.
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    public float alpha = 1f;
 }

@@ -1,5 +1,4 @@
 // Stand-in for NGUI: the base of tweens; plays a factor from 0 to 1 over duration in real time.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,16 +6,13 @@ public abstract class UITweener : MonoBehaviour
 {
     public enum Style
     {
-        Once,
-        Loop,
-        PingPong
+        Once
     }
 
     public float duration = 1f;
     public Style style = Style.Once;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    // Once: 0..1; Loop: 0..1 wrapping; PingPong: 0..2, the second half played backwards.
     float mFactor;
     bool mStarted;
     float mLastTime;
@@ -41,30 +37,17 @@ public abstract class UITweener : MonoBehaviour
         mLastTime = now;
         mFactor += duration > 0f ? delta / duration : 1f;
 
-        if (style == Style.Once)
+        // Within a thousandth counts as the end, so clock rounding does not add a frame.
+        if (mFactor >= 0.999f)
         {
-            // Within a thousandth counts as the end, so clock rounding does not add a frame.
-            if (mFactor >= 0.999f)
-            {
-                mFactor = 1f;
-                mStarted = false;
-                OnUpdate(1f);
-                enabled = false;
-                EventDelegate.Execute(onFinished);
-                return;
-            }
-            OnUpdate(mFactor);
+            mFactor = 1f;
+            mStarted = false;
+            OnUpdate(1f);
+            enabled = false;
+            EventDelegate.Execute(onFinished);
+            return;
         }
-        else if (style == Style.Loop)
-        {
-            mFactor -= (float)Math.Floor(mFactor);
-            OnUpdate(mFactor);
-        }
-        else
-        {
-            mFactor -= 2f * (float)Math.Floor(mFactor / 2f);
-            OnUpdate(mFactor <= 1f ? mFactor : 2f - mFactor);
-        }
+        OnUpdate(mFactor);
     }
 
     protected abstract void OnUpdate(float factor);

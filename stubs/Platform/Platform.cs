@@ -1,5 +1,5 @@
 // Stand-in for the native platform bridge: ads, notifications, quests and other native views
-// are only logged; the network state and the time come from this machine.
+// are only logged; the network is up unless a test switches it off; the time is this machine's.
 using System;
 using UnityEngine;
 

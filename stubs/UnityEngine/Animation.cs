@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: animation components record which clip is playing; each clip
-// lasts one second unless the host sets its length.
+// Stand-in for the Unity engine: animation components hold their clips' states (each clip
+// lasts one second); nothing is played.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,9 +7,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-
-        /// <summary>The clip last played or faded to.</summary>
-        public string playing;
 
         public AnimationState this[string name]
         {
@@ -27,8 +24,7 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            playing = animation;
-            return true;
+            return states.ContainsKey(animation);
         }
 
         public bool Play(string animation, PlayMode mode)
@@ -57,13 +53,11 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Default,
         ClampForever
     }
 
     public enum PlayMode
     {
-        StopSameLayer,
         StopAll
     }
 }

@@ -17,22 +17,10 @@ namespace UnityEngine
             mExtents = size / 2f;
         }
 
-        public Vector3 center { get { return mCenter; } set { mCenter = value; } }
-        public Vector3 size { get { return mExtents * 2f; } set { mExtents = value / 2f; } }
-        public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
+        public Vector3 center { get { return mCenter; } }
+        public Vector3 size { get { return mExtents * 2f; } }
         public Vector3 min { get { return mCenter - mExtents; } }
         public Vector3 max { get { return mCenter + mExtents; } }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public override string ToString()
-        {
-            return "Center: " + mCenter + ", Extents: " + mExtents;
-        }
     }
 
     public class Collider : Component

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: a running coroutine (yield null, WaitForSeconds, a nested
-// enumerator or another coroutine).
+// Stand-in for the Unity engine: a running coroutine (yield null, WaitForSeconds or a nested
+// enumerator).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         Stack<IEnumerator> stack = new Stack<IEnumerator>();
         float resumeTime;
-        Coroutine waitFor;
         internal bool done;
 
         internal Coroutine(IEnumerator routine)
@@ -19,9 +18,8 @@ namespace UnityEngine
 
         internal void Step()
         {
-            if (done || Time.time < resumeTime || (waitFor != null && !waitFor.done))
+            if (done || Time.time < resumeTime)
                 return;
-            waitFor = null;
             while (stack.Count > 0)
             {
                 IEnumerator top = stack.Peek();
@@ -39,7 +37,6 @@ namespace UnityEngine
                 WaitForSeconds wait = current as WaitForSeconds;
                 if (wait != null)
                     resumeTime = Time.time + wait.seconds;
-                waitFor = current as Coroutine;
                 return;
             }
             done = true;

@@ -46,7 +46,6 @@ namespace UnityEngine
         public bool active
         {
             get { return activeInHierarchy; }
-            set { SetActive(value); }
         }
 
         public bool activeInHierarchy
@@ -57,13 +56,6 @@ namespace UnityEngine
         public Animation animation
         {
             get { return GetComponent<Animation>(); }
-        }
-
-        public void SetActive(bool state)
-        {
-            activeSelf = state;
-            if (state)
-                Awaken(this);
         }
 
         public void SetActiveRecursively(bool state)

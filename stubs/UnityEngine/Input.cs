@@ -37,7 +37,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         Space,
         F

@@ -37,8 +37,6 @@ namespace UnityEngine
 
     public enum NavMeshPathStatus
     {
-        PathComplete,
-        PathPartial,
-        PathInvalid
+        PathComplete
     }
 }

@@ -41,9 +41,8 @@ namespace UnityEngine
             return prefab;
         }
 
-        public static object UnloadUnusedAssets()
+        public static void UnloadUnusedAssets()
         {
-            return null;
         }
     }
 }

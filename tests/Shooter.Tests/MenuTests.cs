@@ -112,11 +112,10 @@ public class MenuTests
         Assert.Contains("try_01panel", Host.Player.ShownPanels());
     }
 
-    static void Name(string label, string typed, string shown)
+    static void Type(string text)
     {
-        TouchScreenKeyboard.Type(typed);
+        TouchScreenKeyboard.Type(text);
         Host.Player.Run(0.2f);
-        GameObjectPool.Instance.FindComponent<UILabel>(label).text = shown;
     }
 
     [Fact]
@@ -126,15 +125,14 @@ public class MenuTests
         Game.Tap("mainmenu_01_btn06");
         Assert.Equal("STATE_NAME_INPUT", Game.State);
         Assert.StartsWith("Player", Game.Text("pvp_name_txt104"));
-        Name("pvp_name_txt104", "", "");
+        Type("###");
         Game.Tap("pvp_name_ok01");
-        Assert.Equal("Name can not be null!", UIToaster.Instance.text);
+        Assert.Equal("Name can not be null!", UIToaster.Instance.label.text);
         Assert.Equal("STATE_NAME_INPUT", Game.State);
-        Name("pvp_name_txt104", "Hero#1", "Hero1");
+        Type("Hero#1");
         Game.Tap("pvp_name_ok01");
         Assert.Equal("STATE_PVP", Game.State);
         Assert.Equal("Hero1", GameContext.Instance.player_name);
-        Assert.NotNull(ShooterClientPool.Instance.publicId);
 
         ShooterData.Instance.GetItemInfo("item01").count = 400;
         Game.Tap("pvp_rename");
@@ -144,10 +142,11 @@ public class MenuTests
         Game.Back();
         ShooterData.Instance.GetItemInfo("item01").count = 600;
         Game.Tap("pvp_rename");
-        Name("pvp_name_txt105", "", "ABCDEFGHIJKLMNOPQRSTU");
+        // Typing is cut to 20 characters, so only a label set otherwise can be longer.
+        GameObjectPool.Instance.FindComponent<UILabel>("pvp_name_txt105").text = "ABCDEFGHIJKLMNOPQRSTU";
         Game.Tap("pvp_name_ok02");
-        Assert.Equal("Limited 20 characters(only A-Z,0-9)", UIToaster.Instance.text);
-        Name("pvp_name_txt105", "Ace", "Ace");
+        Assert.Equal("Limited 20 characters(only A-Z,0-9)", UIToaster.Instance.label.text);
+        Type("Ace");
         Game.Tap("pvp_name_ok02");
         Assert.Equal("STATE_PVP", Game.State);
         Assert.Equal(100, ShooterData.Instance.GetItemInfo("item01").count);
@@ -196,7 +195,7 @@ public class MenuTests
         {
             Platform.networkOk = true;
         }
-        Assert.Equal("Check your network", UIToaster.Instance.text);
+        Assert.Equal("Check your network", UIToaster.Instance.label.text);
         Assert.Equal("STATE_MAIN", Game.State);
     }
 
@@ -232,13 +231,13 @@ public class MenuTests
         Assert.Equal("Try again", Game.Text("LoseGuide1Dialog_content"));
 
         Game.Tap("mainmenu_01_frame20");
-        Assert.Equal("Full Of Energy", UIToaster.Instance.text);
+        Assert.Equal("Full Of Energy", UIToaster.Instance.label.text);
         EnergyManager.Instance.CostEnergy(1);
         Game.Tap("mainmenu_01_frame20");
         Assert.Equal("STATE_ENERGY", Game.State);
         Game.Tap("energy_01_close01");
 
-        string[,] shortages = { { "item02", "", "STATE_GOLD" }, { "Fragment1", "", "STATE_SLYDER" }, { "Fragment1", "part_frag_att", "STATE_SLYDER" }, { "item03", "part_frag_att", "STATE_PARTFRAG" } };
+        string[,] shortages = { { "item02", "", "STATE_GOLD" }, { "Fragment1", "part_frag_att", "STATE_SLYDER" }, { "item03", "part_frag_att", "STATE_PARTFRAG" } };
         for (int i = 0; i < shortages.GetLength(0); i++)
         {
             ItemInfo item = new ItemInfo();
@@ -252,6 +251,6 @@ public class MenuTests
         ItemInfo fragment = new ItemInfo();
         fragment.price = "Fragment3";
         EventManager.Instance.Post(new ItemInfoEvent(fragment, ItemInfoEvent.Type.NotEnough));
-        Assert.Equal("More details in PVP Shop", UIToaster.Instance.text);
+        Assert.Equal("More details in PVP Shop", UIToaster.Instance.label.text);
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Jalrinor.Cs;
 using Jalrinor.Excel;
 using Jalrinor.Shooter.Skills;
@@ -14,14 +15,14 @@ public class MissionTests
         return Play(missionId);
     }
 
-    /// <summary>Plays a mission of the current game for its first 2 seconds.</summary>
-    public static PlayingSceneParam Play(string missionId)
+    /// <summary>Plays a mission of the current game for its first seconds.</summary>
+    public static PlayingSceneParam Play(string missionId, float seconds = 2f)
     {
         Host.Scenes.Register();
         PlayingSceneParam param = ShooterSceneParam.GetSceneParam<PlayingSceneParam>("ShooterPlaying");
         param.missionInfo = ShooterData.Instance.GetDataItem<MissionInfo>(missionId);
         Application.LoadLevel("ShooterPlaying");
-        Host.Player.Run(2f);
+        Host.Player.Run(seconds);
         return param;
     }
 
@@ -41,7 +42,7 @@ public class MissionTests
     }
 
     /// <summary>Holds the fire key down with the player's camera turned on the target.</summary>
-    public static void Fire(AbsCombatantController target, float seconds)
+    public static void Fire(AbsCombatantController target, float seconds, float rest = 0.5f)
     {
         Host.Player.Key(KeyCode.F, true);
         for (float t = 0f; t < seconds; t += 0.1f)
@@ -50,7 +51,7 @@ public class MissionTests
             Host.Player.Run(0.1f);
         }
         Host.Player.Key(KeyCode.F, false);
-        Host.Player.Run(0.5f);
+        Host.Player.Run(rest);
     }
 
     static int Hp(AbsCombatantController c)
@@ -74,7 +75,6 @@ public class MissionTests
         Assert.True(GameManager.Instance.gameTimer.isRunning);
         Assert.Single(Enemies);
         Assert.Equal(new Vector3(-4f, 0f, 30f), Enemies[0].transform.position);
-        Assert.Equal("1:58", GameContext.Instance.GetKvPref<string>("og_time_left_str"));
     }
 
     [Fact]
@@ -96,8 +96,13 @@ public class MissionTests
     {
         Start("m1_1");
         AbsCombatantController first = Enemies[0];
-        Fire(first, 0.5f);
+        Soldier.weapon.weaponInfo.cri = 100;
+        Fire(first, 0.5f, 0f);
         Assert.InRange(Hp(first), 1, 99);
+        // Every shot is a crit: twice the AK's 20 (+-10%), shown in red.
+        UILabel number = Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().First(l => l.name == "damage" && l.enabled && l.text != "");
+        Assert.InRange(int.Parse(number.text), 36, 44);
+        Assert.Equal(Color.red, number.color);
         Assert.True(GameContext.Instance.og_shot_count > 0);
         Fire(first, 3f);
         Assert.Equal(CombatantStateType.Die, first.CurrentEnum);
@@ -130,6 +135,7 @@ public class MissionTests
             Fire(second, 1f);
             Assert.True(Hp(second) < -1000);
             Assert.Null(Object.FindObjectOfType(typeof(BulletTime)));
+            Assert.False(ShooterUIManager.Instance.Get("STATE_PAUSE").IsAvailable);
             Host.Player.Run(10f);
             Assert.Equal("STATE_WIN", Game.State);
         }

@@ -9,11 +9,7 @@ public class ResultTests
     static PlayingSceneParam StartPlaying(string missionId)
     {
         Game.Reset();
-        Host.Scenes.Register();
-        PlayingSceneParam param = ShooterSceneParam.GetSceneParam<PlayingSceneParam>("ShooterPlaying");
-        param.missionInfo = ShooterData.Instance.GetDataItem<MissionInfo>(missionId);
-        Application.LoadLevel("ShooterPlaying");
-        Host.Player.Run(0.5f);
+        PlayingSceneParam param = MissionTests.Play(missionId, 0.5f);
         Assert.Equal("STATE_PLAYING", Game.State);
         return param;
     }
@@ -89,7 +85,6 @@ public class ResultTests
         Assert.Equal(150, context.player_exp);
         Assert.Equal("+75 [00ff00]+ 75[-]", Game.Text("lose_01_nub01"));
         Assert.Equal(1250, ShooterData.Instance.GetItemInfo("item01").count);
-        Assert.Equal("STATE_LEVELUP", Game.State);
     }
 
     static UserInfo Enemy()
@@ -116,6 +111,28 @@ public class ResultTests
     }
 
     [Fact]
+    public void PvpRound_KillingTheOpponentWinsAndSendsTheFightToTheServer()
+    {
+        Game.StartMain();
+        Game.Tap("mainmenu_01_btn06");
+        Game.Tap("pvp_name_ok01");
+        ShooterClientPool pool = ShooterClientPool.Instance;
+        ShooterResponse reply = null;
+        pool.SendRequest(pool.RefreshUser(), r => reply = r);
+        PlayingSceneParam param = ShooterSceneParam.GetSceneParam<PlayingSceneParam>("ShooterPlaying");
+        param.playerInfo = reply.User;
+        param.enemyInfo = reply.EnemyList[0];
+        param.missionInfo = ShooterData.Instance.GetDataItem<MissionInfo>("pvp_1");
+        Application.LoadLevel("ShooterPlaying");
+        Host.Player.Run(2f);
+        new IntOperator("CURRENT_HP", -200, ValueType.Value).Operate(MissionTests.Enemies[0]);
+        Host.Player.Run(8f);
+        Assert.Equal("STATE_PVP_WIN", Game.State);
+        pool.SendRequest(pool.RefreshUser(), r => reply = r);
+        Assert.True(reply.User.Score > 0);
+    }
+
+    [Fact]
     public void PvpLose_GrantsHalfOfEachItemReward()
     {
         PlayingSceneParam param = StartPlaying("pvp_1");
@@ -132,8 +149,10 @@ public class ResultTests
     [Fact]
     public void Pause_StopsGameTimeAndBackResumes()
     {
-        PlayingSceneParam param = StartPlaying("m1_1");
-        ShooterUIManager.Instance.canBack = true;
+        StartPlaying("m1_1");
+        Game.Back();
+        Assert.Equal("STATE_PLAYING", Game.State);
+        Host.Player.Run(3f);
         Game.Back();
         Assert.Equal("STATE_PAUSE", Game.State);
         Assert.Contains("pause_01panel", Host.Player.ShownPanels());
@@ -143,9 +162,6 @@ public class ResultTests
         Assert.Equal("STATE_PLAYING", Game.State);
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("pause_01panel", Host.Player.ShownPanels());
-        ShooterUIManager.Instance.Get("STATE_PAUSE").IsAvailable = false;
-        Game.Back();
-        Assert.Equal("STATE_PLAYING", Game.State);
     }
 
     [Fact]

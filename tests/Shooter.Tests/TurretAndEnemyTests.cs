@@ -14,10 +14,7 @@ public class TurretAndEnemyTests
     public void CarrierMission_PlaysTheIntroThenHandsTheTurretOver()
     {
         Game.Reset();
-        Host.Scenes.Register();
-        ShooterSceneParam.GetSceneParam<PlayingSceneParam>("ShooterPlaying").missionInfo = ShooterData.Instance.GetDataItem<MissionInfo>("m1_2");
-        Application.LoadLevel("ShooterPlaying");
-        Host.Player.Run(1f);
+        MissionTests.Play("m1_2", 1f);
         Assert.Null(GameManager.Instance.inputController);
         Assert.Equal("Camera", Camera.main.name);
         Assert.False(GameManager.Instance.gameTimer.isRunning);
@@ -125,7 +122,7 @@ public class TurretAndEnemyTests
         Assert.Equal(new Vector3(0f, 0f, 20f), hostage.transform.position);
         new IntOperator("CURRENT_HP", -200, ValueType.Value).Operate(hostage);
         Host.Player.Run(1f);
-        Assert.Equal("Hostage has been killed", UIToaster.Instance.text);
+        Assert.Equal("Hostage has been killed", UIToaster.Instance.label.text);
         Host.Player.Run(5f);
         Assert.Equal("STATE_LOSE", Game.State);
     }
@@ -136,7 +133,7 @@ public class TurretAndEnemyTests
         MissionTests.Start("m2_2");
         Host.Player.Run(2f);
         Assert.Equal("Disappear_failed", GameContext.Instance.GetKvPref<string>("tmp_event_trigger"));
-        Assert.Equal("Target has been escaped", UIToaster.Instance.text);
+        Assert.Equal("Target has been escaped", UIToaster.Instance.label.text);
         Host.Player.Run(8f);
         Assert.Equal("STATE_LOSE", Game.State);
     }

@@ -11,7 +11,6 @@ namespace Jalrinor.Cs
     {
         public enum TimerEvent
         {
-            Start,
             Stop
         }
 
@@ -39,7 +38,6 @@ namespace Jalrinor.Cs
         {
             currentTime = 0f;
             isRunning = true;
-            Tell(TimerEvent.Start);
         }
 
         public void Pause()
@@ -66,16 +64,11 @@ namespace Jalrinor.Cs
                 {
                     currentTime = targetTime;
                     isRunning = false;
-                    Tell(TimerEvent.Stop);
+                    if (onTimerEvent != null)
+                    {
+                        onTimerEvent(TimerEvent.Stop);
+                    }
                 }
-            }
-        }
-
-        void Tell(TimerEvent timerEvent)
-        {
-            if (onTimerEvent != null)
-            {
-                onTimerEvent(timerEvent);
             }
         }
     }

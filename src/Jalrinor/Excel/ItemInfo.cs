@@ -9,7 +9,7 @@ namespace Jalrinor.Excel
 	/// buys it.
 	/// </summary>
 	[Serializable]
-	public class ItemInfo : IDataItem<String>
+	public class ItemInfo
 	{
 		[Column(IsPrimaryKey = true)]
 		public string ID;
@@ -30,13 +30,6 @@ namespace Jalrinor.Excel
 		public override bool Equals (object obj)
 		{
 			return ID.Equals(((ItemInfo)obj).ID);
-		}
-
-		[Column(Ignore=true)]
-		public virtual string DataId
-		{
-			get { return ID; }
-			set { ID = value; }
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Jalrinor.Excel
 	/// its reward (count of the item type).
 	/// </summary>
 	[Serializable]
-	public class Levelup : IDataItem<String>
+	public class Levelup
 	{
 		[Column(IsPrimaryKey = true)]
 		public string ID;
@@ -37,13 +37,6 @@ namespace Jalrinor.Excel
 		public override bool Equals (object obj)
 		{
 			return ID.Equals(((Levelup)obj).ID);
-		}
-
-		[Column(Ignore=true)]
-		public virtual string DataId
-		{
-			get { return ID; }
-			set { ID = value; }
 		}
 	}
 }

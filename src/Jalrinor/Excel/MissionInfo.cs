@@ -12,7 +12,7 @@ namespace Jalrinor.Excel
 	/// played as a soldier, 2 in the turret, 5 is a PvP fight.
 	/// </summary>
 	[Serializable]
-	public class MissionInfo : IDataItem<String>
+	public class MissionInfo
 	{
 		[Column(IsPrimaryKey = true)]
 		public string ID;
@@ -89,13 +89,6 @@ namespace Jalrinor.Excel
 		public override bool Equals (object obj)
 		{
 			return ID.Equals(((MissionInfo)obj).ID);
-		}
-
-		[Column(Ignore=true)]
-		public virtual string DataId
-		{
-			get { return ID; }
-			set { ID = value; }
 		}
 
 		/// <summary>

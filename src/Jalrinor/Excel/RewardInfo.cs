@@ -9,7 +9,7 @@ namespace Jalrinor.Excel
 	/// with its own probability.
 	/// </summary>
 	[Serializable]
-	public class RewardInfo : IDataItem<String>
+	public class RewardInfo
 	{
 		[Column(IsPrimaryKey = true)]
 		public string ID;
@@ -31,13 +31,6 @@ namespace Jalrinor.Excel
 		public override bool Equals (object obj)
 		{
 			return ID.Equals(((RewardInfo)obj).ID);
-		}
-
-		[Column(Ignore=true)]
-		public virtual string DataId
-		{
-			get { return ID; }
-			set { ID = value; }
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Jalrinor.Excel
 	/// Skill row; its ID is also the item the player spends to use it.
 	/// </summary>
 	[Serializable]
-	public class SkillInfo : IDataItem<String>
+	public class SkillInfo
 	{
 		[Column(IsPrimaryKey = true)]
 		public string ID;
@@ -33,13 +33,6 @@ namespace Jalrinor.Excel
 		public override bool Equals (object obj)
 		{
 			return ID.Equals(((SkillInfo)obj).ID);
-		}
-
-		[Column(Ignore=true)]
-		public virtual string DataId
-		{
-			get { return ID; }
-			set { ID = value; }
 		}
 	}
 }

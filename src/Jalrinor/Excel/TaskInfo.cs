@@ -9,7 +9,7 @@ namespace Jalrinor.Excel
 	/// One objective of a mission; it is finished while its condition over GameContext holds.
 	/// </summary>
 	[Serializable]
-	public class TaskInfo : IDataItem<String>
+	public class TaskInfo
 	{
 		[Column(IsPrimaryKey = true)]
 		public string ID;
@@ -33,18 +33,9 @@ namespace Jalrinor.Excel
 			return ID.Equals(((TaskInfo)obj).ID);
 		}
 
-		[Column(Ignore=true)]
-		public virtual string DataId
-		{
-			get { return ID; }
-			set { ID = value; }
-		}
-
 		public bool IsFinished()
 		{
-			GameContextBoolCsExpression exp = GameContextBoolCsExpression.Get(condition);
-			exp.Parse();
-			return exp.Evaluate();
+			return GameContextBoolCsExpression.Get(condition).Evaluate();
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Jalrinor.Excel
 	/// the player's, raised by upgrades; the upgrade prices come with the table.
 	/// </summary>
 	[Serializable]
-	public class WeaponInfo : IDataItem<String>
+	public class WeaponInfo
 	{
 		[Column(IsPrimaryKey = true)]
 		public string ID;
@@ -59,13 +59,6 @@ namespace Jalrinor.Excel
 		public override bool Equals (object obj)
 		{
 			return ID.Equals(((WeaponInfo)obj).ID);
-		}
-
-		[Column(Ignore=true)]
-		public virtual string DataId
-		{
-			get { return ID; }
-			set { ID = value; }
 		}
 	}
 }

@@ -2,7 +2,6 @@ namespace Jalrinor.Shooter.Messages
 {
     public enum MessageType
     {
-        None,
         Aim,
         Aimed,
         UnAimed,

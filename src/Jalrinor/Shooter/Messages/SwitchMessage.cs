@@ -20,16 +20,7 @@ namespace Jalrinor.Shooter.Messages
 
         bool Find<A>(out A found)
         {
-            foreach (object o in messages)
-            {
-                if (o is A)
-                {
-                    found = (A)o;
-                    return true;
-                }
-            }
-            found = default(A);
-            return false;
+            return ShooterMessageHelper.Find(messages, out found);
         }
 
         void Answer<R>(R value)

@@ -1,4 +1,3 @@
-using Jalrinor.Tasks;
 using UnityEngine;
 
 namespace Jalrinor.Shooter.Skills
