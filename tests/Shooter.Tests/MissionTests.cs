@@ -122,6 +122,27 @@ public class MissionTests
     }
 
     [Fact]
+    public void Fire_ReleasedAndPressedAgainAtOnceKeepsFiring()
+    {
+        Start("m1_1");
+        Commander.Disable();
+        Host.Player.Key(KeyCode.F, true);
+        Host.Player.Run(1f);
+        // Pressed again in each frame of a shot's wait, while the release's move back behind
+        // cover may still be pending.
+        for (int i = 0; i < 3; i++)
+        {
+            Host.Player.Run(0.05f * i);
+            Host.Player.Key(KeyCode.F, false);
+            Host.Player.Key(KeyCode.F, true);
+            int shots = GameContext.Instance.og_shot_count;
+            Host.Player.Run(1f);
+            Assert.True(GameContext.Instance.og_shot_count > shots + 2);
+        }
+        Host.Player.Key(KeyCode.F, false);
+    }
+
+    [Fact]
     public void LastShot_OnALowDeviceKillsAtOnce()
     {
         System.Environment.SetEnvironmentVariable("SHOOTER_SYS_LEVEL", "low");

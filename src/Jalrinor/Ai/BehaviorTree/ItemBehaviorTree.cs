@@ -6,7 +6,8 @@ namespace Jalrinor.Ai.BehaviorTree
     /// <summary>
     /// Runs an item's states as a coroutine on the item: when a next state is asked for, the
     /// current one's transition runs, then the next one's tick, a step a frame (SKIP goes on at
-    /// once). A tick that ends leaves the state current until another is asked for.
+    /// once). A tick that ends leaves the state current until another is asked for. A restart
+    /// (currentNode null) goes into the next state with no transition.
     /// </summary>
     public class ItemBehaviorTree<T> where T : struct
     {
@@ -53,7 +54,7 @@ namespace Jalrinor.Ai.BehaviorTree
                 {
                     T next = input.NextEnum;
                     input.NextEnum = default(T);
-                    if (!IsNone(input.CurrentEnum))
+                    if (currentNode != null)
                     {
                         currentTransitionCoroutine = item.OnTransition(input.CurrentEnum, input);
                         while (currentTransitionCoroutine != null && currentTransitionCoroutine.MoveNext())
