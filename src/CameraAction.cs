@@ -38,6 +38,16 @@ public class CameraAction : SingletonScript<CameraAction>
         }
     }
 
+    void LateUpdate()
+    {
+        // The view goes with the player from cover to cover.
+        AbsCombatantController player = GameManager.Instance.inputController as AbsCombatantController;
+        if (player != null)
+        {
+            transform.parent.position = player.transform.position;
+        }
+    }
+
     public bool IsCameraAction(Type type)
     {
         return currentAction != null && type.IsInstanceOfType(currentAction);

@@ -424,6 +424,8 @@ public class InputCarrierController : AbsCarrierController, IInputController
         {
             yield return null;
         }
+        // As when firing ends, the state returns to Aim, so F fires again.
+        behaviorTree.input.CurrentEnum = CombatantStateType.Aim;
     }
 
     public override void Recoil(IWeapon weapon)

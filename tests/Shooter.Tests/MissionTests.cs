@@ -223,11 +223,14 @@ public class MissionTests
         Host.Player.Run(3f);
         Assert.Equal("pc_3", soldier.blindage.name);
         Assert.Equal(new Vector3(5f, 0f, 0f), soldier.transform.position);
+        Assert.Equal(new Vector3(5f, 1.2f, 0f), GameObjectPool.Instance.Find("PlayerCamera").transform.position);
 
         soldier.weapon.weaponInfo.currentCart = 0;
         Fire(Enemies[0], 0.5f);
         Host.Player.Run(3f);
         Assert.Equal(soldier.weapon.weaponInfo.cart, soldier.weapon.weaponInfo.currentCart);
+        Fire(Enemies[0], 1f);
+        Assert.True(soldier.weapon.weaponInfo.currentCart < soldier.weapon.weaponInfo.cart);
 
         Game.Tap("war_01_change_01");
         Host.Player.Run(1f);

@@ -60,6 +60,8 @@ public class TurretAndEnemyTests
         MissionTests.Fire(enemy, 0.5f);
         Host.Player.Run(3f);
         Assert.Equal(200, turret.weapon.weaponInfo.currentCart);
+        MissionTests.Fire(enemy, 0.5f);
+        Assert.True(turret.weapon.weaponInfo.currentCart < 200);
     }
 
     static AbsCombatantController Enemy(string characterId)
