@@ -12,6 +12,8 @@ namespace Host
         public static void Main(string[] args)
         {
             Scenes.Register();
+            // A device has been up a while before a round ends: GameOver drops one within 10 s of 0.
+            Application.RunFrame(10f);
             Application.LoadLevel("ShooterMain");
             Player.Run(1.5f);
             Console.WriteLine(Player.Report());

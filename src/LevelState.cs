@@ -61,6 +61,11 @@ public class LevelState : AbsShooterMainCoroutineUIState
         return "STATE_LEVEL";
     }
 
+    public override AbsUIState LastState
+    {
+        get { return base.LastState ?? ShooterUIManager.Instance.Get("STATE_MAIN"); }
+    }
+
     public override string GoName()
     {
         return "level_01panel";

@@ -23,6 +23,8 @@ public class UIStartMissionCheck : AbsShooterNormalTask
         }
         if (EnergyManager.Instance.CostEnergy(ENERGY_COST))
         {
+            // The last round's values go before the new round starts listening to them.
+            GameContext.Instance.Prepare();
             Application.LoadLevel("ShooterPlaying");
         }
         else

@@ -33,15 +33,21 @@ public static class Game
         }
         typeof(ShooterSceneParam).GetField("sParams", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Collections.Generic.Dictionary<string, ShooterSceneParam>());
         Time.timeScale = 1f;
-        // Each test starts from the same clock, and so from the same float rounding.
-        typeof(Time).GetProperty("time").SetValue(null, 0f);
-        typeof(Time).GetProperty("realtimeSinceStartup").SetValue(null, 0f);
-        typeof(InputSoldierController).GetField("sLastHitTime", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
+        typeof(Application).GetProperty("isQuitting").SetValue(null, false);
+        ResetClock();
         // A device has been up a while before a round ends: GameOver drops one within 10 s of 0.
         Application.RunFrame(10f);
         dataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "shooter-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable(ShooterData.DATA_DIR, dataDir);
         return dataDir;
+    }
+
+    /// <summary>Each test starts from the same clock, and so from the same float rounding.</summary>
+    public static void ResetClock()
+    {
+        typeof(Time).GetProperty("time").SetValue(null, 0f);
+        typeof(Time).GetProperty("realtimeSinceStartup").SetValue(null, 0f);
+        typeof(InputSoldierController).GetField("sLastHitTime", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
     }
 
     /// <summary>A fresh game started as the host starts it, on the main menu.</summary>

@@ -78,6 +78,36 @@ public class MissionTests
     }
 
     [Fact]
+    public void Host_AQuickFirstWinEndsTheRoundAndPlayAgainStartsAClean()
+    {
+        Game.Reset();
+        Game.ResetClock();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetIn(new System.IO.StringReader("tap mainmenu_01_mission01\ntap level_01_mission01\ntap ready_01_start01\n"));
+        System.Console.SetOut(new System.IO.StringWriter());
+        try
+        {
+            Host.Program.Main(new string[0]);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            new IntOperator("CURRENT_HP", -200, ValueType.Value).Operate(Enemies[0]);
+            Host.Player.Run(3f);
+        }
+        Host.Player.Run(10f);
+        Assert.Equal("STATE_WIN", Game.State);
+        Game.Tap("win_01_btn02");
+        Host.Player.Run(5f);
+        Assert.Equal("STATE_PLAYING", Game.State);
+        Assert.Contains("war_01panel", Host.Player.ShownPanels());
+        Assert.Single(Enemies);
+    }
+
+    [Fact]
     public void Clock_CountsDownTurnsRedAndTimeoutLoses()
     {
         Start("m1_1");
@@ -229,7 +259,12 @@ public class MissionTests
         Fire(Enemies[0], 0.5f);
         Host.Player.Run(3f);
         Assert.Equal(soldier.weapon.weaponInfo.cart, soldier.weapon.weaponInfo.currentCart);
-        Fire(Enemies[0], 1f);
+        // Again, away from the enemy.
+        GameObjectPool.Instance.Find("PlayerCamera").transform.localEulerAngles = Vector3.zero;
+        Host.Player.Key(KeyCode.F, true);
+        Host.Player.Run(1f);
+        Host.Player.Key(KeyCode.F, false);
+        Host.Player.Run(0.5f);
         Assert.True(soldier.weapon.weaponInfo.currentCart < soldier.weapon.weaponInfo.cart);
 
         Game.Tap("war_01_change_01");

@@ -45,6 +45,17 @@ public class ResultTests
         Assert.Equal("HP: 100 -> [00ff00]120[-]", Game.Text("levelup_01_txt103"));
         Assert.True(GameObjectPool.Instance.FindComponent<UIWidget>("win_01_btn01").enabled);
 
+        // Closing the dialog shows the win screen as it was: nothing is paid again.
+        Game.Tap("levelup_01_btn01");
+        Assert.Equal("STATE_WIN", Game.State);
+        Assert.Equal(150, context.player_exp);
+        Assert.Equal(1300, ShooterData.Instance.GetItemInfo("item01").count);
+        // The menu opens on the chapter screen, which goes back to the main menu.
+        Game.Tap("win_01_btn01");
+        Assert.Equal("STATE_LEVEL", Game.State);
+        Game.Tap("level_01_btn01");
+        Assert.Equal("STATE_MAIN", Game.State);
+
         // Saved: the next mission stays open and this one tried after a restart.
         Game.Reset(System.Environment.GetEnvironmentVariable(ShooterData.DATA_DIR));
         Assert.False(ShooterData.Instance.GetDataItem<MissionInfo>("m1_2").is_locked);
