@@ -115,6 +115,7 @@ namespace Host
         {
             EnergyManager energy = EnergyManager.Instance;
             FreeRollManager rolls = FreeRollManager.Instance;
+            WeaponAssembler assembler = WeaponAssembler.Instance;
 
             Transform root;
             GameObject ui = Common(out root);
@@ -195,8 +196,22 @@ namespace Host
             Buttons(slyder, "slyder_01_btn01");
             Frames(slyder, "slyder_01");
             Buttons(Panel("energy_01panel", root).transform, "energy_01_close01", "energy_01_btn11", "energy_01_btn12");
-            Buttons(Panel("dailychanllenge_01panel", root).transform, "dailychanllenge_01_close01");
-            Buttons(Panel("achievenment_01panel", root).transform, "achievenment_01_close01");
+            Transform challenges = Panel("dailychanllenge_01panel", root).transform;
+            Buttons(challenges, "dailychanllenge_01_close01");
+            DailyChallengeAdapter challengeAdapter = ui.AddComponent<DailyChallengeAdapter>();
+            for (int i = 0; i < ShooterData.Instance.SelectAll<Jalrinor.Excel.DailyChallengeInfo>().Count; i++)
+            {
+                challengeAdapter.rows.Add(Label("dailychanllenge_01_row0" + (i + 1), challenges));
+                Go("dailychanllenge_01_claim0" + (i + 1), challenges).AddComponent<DailyChallengeAdapter.Button>().index = i;
+            }
+            Transform achievements = Panel("achievenment_01panel", root).transform;
+            Buttons(achievements, "achievenment_01_close01");
+            AchievementAdapter achievementAdapter = ui.AddComponent<AchievementAdapter>();
+            for (int i = 0; i < ShooterData.Instance.SelectAll<Jalrinor.Excel.AchievementInfo>().Count; i++)
+            {
+                achievementAdapter.rows.Add(Label("achievenment_01_row0" + (i + 1), achievements));
+                Go("achievenment_01_claim0" + (i + 1), achievements).AddComponent<AchievementAdapter.Button>().index = i;
+            }
             Transform daily = Panel("dailyreward_01panel", root).transform;
             Buttons(daily, "dailyreward_01_close01");
             DailyRewardAdapter dailyAdapter = ui.AddComponent<DailyRewardAdapter>();

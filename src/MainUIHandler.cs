@@ -583,7 +583,7 @@ public class MainUIHandler: ShooterUIHandler
 
 			case "setting_01_btn01":
 
-				Debug.Log ("+++ Creditbtn Click");
+				ChangeState ("STATE_CREDIT");
 			  
 				break;
 

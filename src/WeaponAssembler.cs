@@ -17,6 +17,13 @@ public class WeaponAssembler : Singleton<WeaponAssembler>
     public WeaponAssembler()
     {
         EventManager.Instance.Register<BgTimer.BgTimerItem>(OnAssembled);
+        // The pending upgrade is saved as "weapon id,part", so a restart still delivers it.
+        string[] pending = (GameContext.Instance.GetKvPref<string>(ASSEMBLY) ?? string.Empty).Split(',');
+        if (pending.Length == 2)
+        {
+            weapon = ShooterData.Instance.GetWeaponInfo(pending[0]);
+            part = pending[1];
+        }
     }
 
     public void UpdateWeapon(WeaponInfo weaponInfo, string weaponPart)
@@ -27,6 +34,7 @@ public class WeaponAssembler : Singleton<WeaponAssembler>
         }
         weapon = weaponInfo;
         part = weaponPart;
+        GameContext.Instance.SetKvPref<string>(ASSEMBLY, weapon.ID + "," + part);
         BgTimer.BgTimerItem item = new BgTimer.BgTimerItem();
         item.session = ASSEMBLY;
         item.time = DateTime.UtcNow.AddMinutes(weaponInfo.upgrade_minutes);
@@ -66,6 +74,7 @@ public class WeaponAssembler : Singleton<WeaponAssembler>
         }
         weapon = null;
         part = null;
+        GameContext.Instance.SetKvPref<string>(ASSEMBLY, string.Empty);
     }
 
     /// <summary>

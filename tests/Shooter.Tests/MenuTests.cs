@@ -97,6 +97,53 @@ public class MenuTests
     }
 
     [Fact]
+    public void WeaponUpgrade_PaidBeforeARestartIsDeliveredAfterIt()
+    {
+        Game.StartMain();
+        Game.Tap("mainmenu_01_btn05");
+        Game.Tap("weapon_01_panel51/weapon_01_btn31");
+        Game.Tap("weapon_01_btn10");
+        BgTimer.BgTimerItem timer = BgTimer.Instance.GetItem(WeaponAssembler.ASSEMBLY);
+        timer.time = DateTime.UtcNow;
+        BgTimer.Instance.Add(timer);
+        Game.Reset(Environment.GetEnvironmentVariable(ShooterData.DATA_DIR));
+        Host.Scenes.Register();
+        Application.LoadLevel("ShooterMain");
+        Host.Player.Run(1.5f);
+        Assert.Equal(1, ShooterData.Instance.GetWeaponInfo("w_ak").att_level);
+        Assert.Equal(800, ShooterData.Instance.GetItemInfo("item01").count);
+    }
+
+    [Fact]
+    public void Achievements_ADoneOneIsClaimedOnce()
+    {
+        Game.StartMain();
+        GameContext.Instance.st_enemy_killed_total = 10;
+        Game.Tap("mainmenu_01_btn11");
+        Assert.Equal("Veteran 10/100 item02 x10", Game.Text("achievenment_01_row02"));
+        Game.Tap("achievenment_01_claim01");
+        Game.Tap("achievenment_01_claim01");
+        Game.Tap("achievenment_01_claim02");
+        Assert.Equal(1300, ShooterData.Instance.GetItemInfo("item01").count);
+        Assert.Equal(20, ShooterData.Instance.GetItemInfo("item02").count);
+        Assert.Equal("Rookie 10/10 item01 x300 claimed", Game.Text("achievenment_01_row01"));
+    }
+
+    [Fact]
+    public void DailyChallenges_OnlyADoneOneIsClaimedOnce()
+    {
+        Game.StartMain();
+        GameContext.Instance.st_mission_complete = 5;
+        Game.Tap("mainmenu_01_btn10");
+        Game.Tap("dailychanllenge_01_claim02");
+        Game.Tap("dailychanllenge_01_claim02");
+        Game.Tap("dailychanllenge_01_claim01");
+        Assert.Equal(22, ShooterData.Instance.GetItemInfo("item02").count);
+        Assert.Equal(1000, ShooterData.Instance.GetItemInfo("item01").count);
+        Assert.Equal("Veteran 5/5 item02 x2 claimed", Game.Text("dailychanllenge_01_row02"));
+    }
+
+    [Fact]
     public void SpecialOfferAndTry_ShowTheWeaponPassed()
     {
         Game.StartMain();
@@ -215,6 +262,10 @@ public class MenuTests
             Game.Tap("setting_01_add02");
         }
         Assert.Equal(0f, GameContext.Instance.setting_controll);
+        Game.Tap("setting_01_btn01");
+        Assert.Equal(new[] { "credit_dialogpanel" }, Host.Player.ShownPanels().ToArray());
+        Game.Tap("credit_dialog_close01");
+        Assert.Equal("STATE_SETTING", Game.State);
         Game.Tap("setting_01_close01");
 
         string[,] dialogs = { { "STATE_CREDIT", "credit_dialogpanel" }, { "STATE_RATE", "rate_dialogpanel" },
