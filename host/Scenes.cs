@@ -225,6 +225,13 @@ namespace Host
             Transform pvp = Panel("pvppanel", root).transform;
             Buttons(pvp, "pvp_01_btn01", "pvp_metal", "pvp_pvprefreshButton", "pvp_pvprewardButton", "pvp_pvpshopButton", "pvp_rename");
             Frames(pvp, "pvp_01");
+            PvpAdapter pvpAdapter = Label("PvpAdapter", pvp).gameObject.AddComponent<PvpAdapter>();
+            pvpAdapter.player = pvpAdapter.GetComponent<UILabel>();
+            for (int i = 1; i <= 3; i++)
+            {
+                Buttons(pvp, "pvp_enemy0" + i);
+                pvpAdapter.enemies.Add(pvp.Find("pvp_enemy0" + i).gameObject.AddComponent<UILabel>());
+            }
             Transform nameInput = Panel("pvp_name_pvpname01", root).transform;
             Dialog("NameInputDialog", nameInput, "pvp_name_ok01", "pvp_name_cancel01");
             Buttons(nameInput, "pvp_name_inputframe01");

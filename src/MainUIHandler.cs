@@ -156,7 +156,7 @@ public class MainUIHandler: ShooterUIHandler
 									BackState (); 
 									ChangeState ("STATE_NET"
 										, ShooterClientPool.Instance.AddOrUpdateUser (nameText.text), new Action<ShooterResponse>((ShooterResponse response) => {
-											ChangeState ("STATE_PVP");
+											ChangeState ("STATE_PVP", response);
 											// st_pvp_play below 1 means this is the first duel
 											// entry, which is logged once more on success.
 											if(GameContext.Instance.st_pvp_play < 1){
@@ -175,7 +175,7 @@ public class MainUIHandler: ShooterUIHandler
 
 					ChangeState ("STATE_NET"
 						, ShooterClientPool.Instance.AddOrUpdateUser (null), new Action<ShooterResponse>((ShooterResponse response) => {
-							ChangeState ("STATE_PVP");
+							ChangeState ("STATE_PVP", response);
 							CheckReward (response);
 						}));
 				}
@@ -189,10 +189,20 @@ public class MainUIHandler: ShooterUIHandler
 
 				ChangeState ("STATE_NET"
 					, ShooterClientPool.Instance.RefreshUser (), new Action<ShooterResponse>((ShooterResponse response) => {
-						ChangeState ("STATE_PVP");
+						ChangeState ("STATE_PVP", response);
 						CheckReward (response);
 					}));
 				FlurryLogger.Instance.Refresh_Pressed();
+				break;
+			case "pvp_enemy01":
+			case "pvp_enemy02":
+			case "pvp_enemy03":
+
+				// A duel against the opponent tapped, started as the ready screen starts a mission.
+				var duelParam = ShooterSceneParam.GetSceneParam<PlayingSceneParam> ("ShooterPlaying");
+				if (GameObjectPool.Instance.FindComponent<PvpAdapter> ("PvpAdapter").Choose (duelParam, eventName [eventName.Length - 1] - '1')) {
+					Submit (new UIStartMissionCheck (duelParam));
+				}
 				break;
 			case "mainmenu_01_frame20":
 			case "slyder_01_frame20":
@@ -293,7 +303,7 @@ public class MainUIHandler: ShooterUIHandler
 									BackState ();
 									ChangeState ("STATE_NET"
 										, ShooterClientPool.Instance.AddOrUpdateUser (newNameInput.text), new Action<ShooterResponse>((ShooterResponse response) => {
-											ChangeState ("STATE_PVP");
+											ChangeState ("STATE_PVP", response);
 										}));
 									FlurryLogger.Instance.Change_name();
 								}else{

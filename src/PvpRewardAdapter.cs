@@ -1,24 +1,25 @@
 using System.Collections.Generic;
-using Jalrinor.Excel;
+using com.veltevia.gameserver.shooter;
 using UnityEngine;
 
 /// <summary>
-/// What a PvP chest may hold.
+/// The weekly prizes the game server pays, by leaderboard place.
 /// </summary>
 public class PvpRewardAdapter : MonoBehaviour
 {
-    public string rewardId = "PVP_chest1";
     public UILabel list;
 
     public void Reset()
     {
         List<string> lines = new List<string>();
-        foreach (RewardInfo info in ShooterData.Instance.SelectAll<RewardInfo>())
+        for (int i = 0; i < ShooterServer.PRIZE_PLACES; i++)
         {
-            if (rewardId.Equals(info.reward_id))
+            string line = "#" + (i + 1);
+            foreach (Reward reward in ShooterServer.WeeklyPrize(i).RewardList)
             {
-                lines.Add(info.ItemInfo_ID + " x" + info.rewardCount);
+                line += " " + reward.ItemId + " x" + reward.ItemCount;
             }
+            lines.Add(line);
         }
         list.text = string.Join("\n", lines);
     }

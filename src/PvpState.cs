@@ -1,4 +1,7 @@
+using System;
+using com.veltevia.gameserver.shooter;
 using Jalrinor.Cs;
+using Jalrinor.Excel;
 using Jalrinor.UI;
 
 public class PvpState : AbsShooterMainCoroutineUIState
@@ -9,7 +12,20 @@ public class PvpState : AbsShooterMainCoroutineUIState
 
     public override void Reset(AbsUIState fromState, params object[] messages)
     {
-
+        PvpAdapter adapter = GameObjectPool.Instance.FindComponent<PvpAdapter>("PvpAdapter");
+        ShooterMessageHelper.OnType(messages).Case<ShooterResponse>(delegate(ShooterResponse response)
+        {
+            adapter.response = response;
+        }).Case<MissionInfo>(delegate(MissionInfo mission)
+        {
+            // Back from a duel: the server's reply tells the new score and offers new opponents.
+            ShooterUIManager.Instance.Next("STATE_NET", ShooterClientPool.Instance.RefreshUser(), new Action<ShooterResponse>(delegate(ShooterResponse response)
+            {
+                ShooterUIManager.Instance.Next("STATE_PVP", response);
+                MainUIHandler.CheckReward(response);
+            }));
+        });
+        adapter.Reset();
     }
 
     public override string Key()

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the client pool, which builds requests for this device's user
-// and hands them to an in-memory ShooterServer (no network).
+// and hands them to a ShooterServer kept in the save folder (no network).
 using System;
+using System.IO;
 using com.veltevia.gameserver.shooter;
 
 public class ShooterClientPool
@@ -8,9 +9,26 @@ public class ShooterClientPool
     private static ShooterClientPool sInstance;
 
     // The server that executes the requests.
-    public ShooterServer server = new ShooterServer();
-    // This device's user; null until AddOrUpdateUser with a name has created it.
+    public ShooterServer server;
+    // This device's user, kept in the save folder; null until AddOrUpdateUser with a name has
+    // created it.
     public string publicId;
+    private string idFile;
+
+    private ShooterClientPool()
+    {
+        string dir = Environment.GetEnvironmentVariable(ShooterData.DATA_DIR);
+        if (string.IsNullOrEmpty(dir))
+        {
+            dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".shooter");
+        }
+        server = new ShooterServer(Path.Combine(dir, "pvp_server.txt"));
+        idFile = Path.Combine(dir, "pvp_user.txt");
+        if (File.Exists(idFile))
+        {
+            publicId = File.ReadAllText(idFile);
+        }
+    }
 
     public static ShooterClientPool Instance
     {
@@ -60,6 +78,7 @@ public class ShooterClientPool
         if (request.call == ShooterCall.AddOrUpdateUser && response.User != null)
         {
             publicId = response.User.PublicId;
+            File.WriteAllText(idFile, publicId);
         }
         if (callback != null)
         {

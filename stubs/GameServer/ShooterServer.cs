@@ -1,7 +1,8 @@
-// Stand-in for the game server: the PvP server, kept in memory; every reply is computed from the
-// request and the stored players.
+// Stand-in for the game server: the PvP server, kept in memory and in a file of the save folder;
+// every reply is computed from the request and the stored players.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace com.veltevia.gameserver.shooter
@@ -15,7 +16,7 @@ namespace com.veltevia.gameserver.shooter
         // Opponents are drawn at random from this many players closest in score.
         private const int NEAR_COUNT = 6;
         // Number of leaderboard places that win a weekly prize.
-        private const int PRIZE_PLACES = 10;
+        public const int PRIZE_PLACES = 10;
 
         private static readonly string[] COMPUTER_NAMES = new string[]
         {
@@ -29,22 +30,57 @@ namespace com.veltevia.gameserver.shooter
         // The server's clock; a test may replace it.
         public Func<DateTime> now = () => DateTime.UtcNow;
 
+        // The file the players are kept in: the current week, then a player a line (id, name,
+        // score, the place of the uncollected weekly prize or -1).
+        private string file;
         private List<ShooterUser> users = new List<ShooterUser>();
         private Dictionary<string, ShooterUser> usersById = new Dictionary<string, ShooterUser>();
         private Random random = new Random();
         private bool weekKnown;
         private long currentWeek;
 
-        public ShooterServer()
+        public ShooterServer(string file)
         {
+            this.file = file;
+            if (File.Exists(file))
+            {
+                string[] lines = File.ReadAllLines(file);
+                weekKnown = true;
+                currentWeek = long.Parse(lines[0]);
+                for (int i = 1; i < lines.Length; i++)
+                {
+                    string[] cells = lines[i].Split('\t');
+                    ShooterUser user = AddUser(cells[0], cells[1], int.Parse(cells[2]));
+                    int place = int.Parse(cells[3]);
+                    if (place >= 0)
+                    {
+                        user.prize = WeeklyPrize(place);
+                        user.prizeRank = place;
+                    }
+                }
+                return;
+            }
             for (int i = 0; i < COMPUTER_COUNT; i++)
             {
                 string name = COMPUTER_NAMES[i % COMPUTER_NAMES.Length] + random.Next(10, 100);
-                AddUser(name, random.Next(0, 1000));
+                AddUser(Guid.NewGuid().ToString("N"), name, random.Next(0, 1000));
             }
         }
 
         public ShooterResponse Execute(ShooterRequest request)
+        {
+            ShooterResponse response = Run(request);
+            List<string> lines = new List<string>();
+            lines.Add(currentWeek.ToString());
+            foreach (ShooterUser u in users)
+            {
+                lines.Add(u.publicId + "\t" + u.name + "\t" + u.score + "\t" + (u.prize == null ? -1 : u.prizeRank));
+            }
+            File.WriteAllLines(file, lines);
+            return response;
+        }
+
+        private ShooterResponse Run(ShooterRequest request)
         {
             SettleWeek();
 
@@ -55,7 +91,7 @@ namespace com.veltevia.gameserver.shooter
             }
             else if (request.call == ShooterCall.AddOrUpdateUser && request.name != null)
             {
-                user = AddUser(request.name, 0);
+                user = AddUser(Guid.NewGuid().ToString("N"), request.name, 0);
             }
             if (user == null)
             {
@@ -108,7 +144,7 @@ namespace com.veltevia.gameserver.shooter
         }
 
         // The weekly prize for a 0-based leaderboard position (places 0 to 9).
-        private static Rewards WeeklyPrize(int position)
+        public static Rewards WeeklyPrize(int position)
         {
             int gold = 200;
             int cash = 2;
@@ -132,10 +168,10 @@ namespace com.veltevia.gameserver.shooter
             return new Rewards(list);
         }
 
-        private ShooterUser AddUser(string name, int score)
+        private ShooterUser AddUser(string publicId, string name, int score)
         {
             ShooterUser user = new ShooterUser();
-            user.publicId = Guid.NewGuid().ToString("N");
+            user.publicId = publicId;
             user.name = name;
             user.score = score;
             users.Add(user);

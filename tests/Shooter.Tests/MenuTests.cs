@@ -179,7 +179,23 @@ public class MenuTests
         Assert.Equal("STATE_PVP", Game.State);
         Game.Tap("pvp_pvprewardButton");
         Assert.Equal("STATE_PVP_PRIZE", Game.State);
-        Assert.Contains("item01 x300", Game.Text("PvpRewardAdapter"));
+        Assert.StartsWith("#1 item01 x1000 item02 x10 medal x3\n#2 item01 x500", Game.Text("PvpRewardAdapter"));
+    }
+
+    [Fact]
+    public void Pvp_AfterARestartTheServerStillKnowsThePlayer()
+    {
+        Game.StartMain();
+        Game.Tap("mainmenu_01_btn06");
+        Game.Tap("pvp_name_ok01");
+        string player = Game.Text("PvpAdapter");
+        Game.Reset(Environment.GetEnvironmentVariable(ShooterData.DATA_DIR));
+        Application.LoadLevel("ShooterMain");
+        Host.Player.Run(1.5f);
+        Game.Tap("mainmenu_01_btn06");
+        Assert.Equal("STATE_PVP", Game.State);
+        Assert.Equal(player, Game.Text("PvpAdapter"));
+        Assert.NotEqual(string.Empty, Game.Text("pvp_enemy03"));
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using com.veltevia.gameserver.shooter;
 using Jalrinor.Excel;
 using UnityEngine;
@@ -87,63 +86,61 @@ public class ResultTests
         Assert.Equal(1250, ShooterData.Instance.GetItemInfo("item01").count);
     }
 
-    static UserInfo Enemy()
+    /// <summary>A duel started from the PvP screen against the first opponent offered.</summary>
+    static PlayingSceneParam StartDuel()
     {
-        List<Reward> rewards = new List<Reward> { new Reward("score", 20, "icon_score"), new Reward("item01", 300, "icon_gold"), new Reward("PVP_chest1", 1, "icon_chest") };
-        return new UserInfo("enemy", "Viper", 200, 3, new Rewards(rewards));
+        Game.StartMain();
+        Game.Tap("mainmenu_01_btn06");
+        Game.Tap("pvp_name_ok01");
+        string offer = Game.Text("pvp_enemy01");
+        Game.Tap("pvp_enemy01");
+        Host.Player.Run(1.5f);
+        Assert.Equal("STATE_PLAYING", Game.State);
+        PlayingSceneParam param = ShooterSceneParam.GetSceneParam<PlayingSceneParam>("ShooterPlaying");
+        Assert.StartsWith(param.enemyInfo.Name + " rank " + param.enemyInfo.Rank, offer);
+        return param;
     }
 
     [Fact]
     public void PvpWin_ShowsTheRewardsAndCountsTheDefeat()
     {
-        PlayingSceneParam param = StartPlaying("pvp_1");
-        param.playerInfo = new UserInfo("me", "Ace", 100, 2, new Rewards(new List<Reward>()));
-        param.enemyInfo = Enemy();
+        PlayingSceneParam param = StartDuel();
+        Rewards rewards = param.enemyInfo.Rewards;
+        bool chest = rewards.GetReward(2).ItemId == "PVP_chest1";
         ShooterUIManager.Instance.Next("STATE_PVP_WIN");
         Host.Player.Run(0.2f);
-        Assert.Equal("Ace", Game.Text("pvpwin_01_name"));
-        Assert.Equal("icon_rank_2", GameObjectPool.Instance.FindComponent<UISprite>("pvpwin_01_icon").spriteName);
-        Assert.Equal("20", Game.Text("pvpwin_01_txt01"));
-        Assert.Equal("300", Game.Text("pvpwin_01_txt03"));
-        Assert.Equal("icon_gold", GameObjectPool.Instance.FindComponent<UISprite>("pvpwin_01_star03").spriteName);
-        Assert.Equal(1300, ShooterData.Instance.GetItemInfo("item01").count);
+        Assert.Equal(GameContext.Instance.player_name, Game.Text("pvpwin_01_name"));
+        Assert.Equal("icon_rank_1", GameObjectPool.Instance.FindComponent<UISprite>("pvpwin_01_icon").spriteName);
+        Assert.Equal(rewards.GetReward(0).ItemCount.ToString(), Game.Text("pvpwin_01_txt01"));
+        // A chest shows and grants its first line (item01 x300), a medal shows as it is.
+        Assert.Equal(chest ? "300" : "1", Game.Text("pvpwin_01_txt03"));
+        Assert.Equal(chest ? 1300 : 1000, ShooterData.Instance.GetItemInfo("item01").count);
         Assert.Equal(1, GameContext.Instance.GetKvPref<int>("st_pvp_defeat"));
     }
 
     [Fact]
-    public void PvpRound_KillingTheOpponentWinsAndSendsTheFightToTheServer()
+    public void PvpRound_KillingTheOpponentWinsAndTheNextReplyShowsTheNewScore()
     {
-        Game.StartMain();
-        Game.Tap("mainmenu_01_btn06");
-        Game.Tap("pvp_name_ok01");
-        ShooterClientPool pool = ShooterClientPool.Instance;
-        ShooterResponse reply = null;
-        pool.SendRequest(pool.RefreshUser(), r => reply = r);
-        PlayingSceneParam param = ShooterSceneParam.GetSceneParam<PlayingSceneParam>("ShooterPlaying");
-        param.playerInfo = reply.User;
-        param.enemyInfo = reply.EnemyList[0];
-        param.missionInfo = ShooterData.Instance.GetDataItem<MissionInfo>("pvp_1");
-        Application.LoadLevel("ShooterPlaying");
-        Host.Player.Run(2f);
+        PlayingSceneParam param = StartDuel();
         new IntOperator("CURRENT_HP", -200, ValueType.Value).Operate(MissionTests.Enemies[0]);
         Host.Player.Run(8f);
         Assert.Equal("STATE_PVP_WIN", Game.State);
-        pool.SendRequest(pool.RefreshUser(), r => reply = r);
-        Assert.True(reply.User.Score > 0);
+        Game.Tap("pvpwin_01_btn01");
+        Assert.Equal("STATE_PVP", Game.State);
+        Assert.Equal(param.playerInfo.Name + " rank 1 score " + param.enemyInfo.Rewards.GetReward(0).ItemCount, Game.Text("PvpAdapter"));
     }
 
     [Fact]
     public void PvpLose_GrantsHalfOfEachItemReward()
     {
-        PlayingSceneParam param = StartPlaying("pvp_1");
-        param.playerInfo = new UserInfo("me", "Ace", 100, 2, new Rewards(new List<Reward>()));
-        param.enemyInfo = Enemy();
+        PlayingSceneParam param = StartDuel();
+        int gold = param.enemyInfo.Rewards.GetReward(1).ItemCount;
         ShooterUIManager.Instance.Next("STATE_PVP_LOSE");
         Host.Player.Run(0.2f);
         Assert.Equal("You Lose!", Game.Text("pvplose_01_rank"));
-        Assert.Equal("150", Game.Text("pvplose_01_txt02"));
+        Assert.Equal((gold / 2).ToString(), Game.Text("pvplose_01_txt02"));
         Assert.False(GameObjectPool.Instance.FindComponent<UILabel>("pvplose_01_txt01").enabled);
-        Assert.Equal(1150, ShooterData.Instance.GetItemInfo("item01").count);
+        Assert.Equal(1000 + gold / 2, ShooterData.Instance.GetItemInfo("item01").count);
     }
 
     [Fact]
