@@ -45,13 +45,22 @@ public class ShooterData : Singleton<ShooterData>
     SqliteOrm db;
     Dictionary<Type, IList> tables = new Dictionary<Type, IList>();
 
-    public ShooterData()
+    /// <summary>
+    /// The save folder: the setting SHOOTER_DATA_DIR, by default ~/.shooter.
+    /// </summary>
+    public static string Folder()
     {
         string dir = Environment.GetEnvironmentVariable(DATA_DIR);
         if (string.IsNullOrEmpty(dir))
         {
             dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".shooter");
         }
+        return dir;
+    }
+
+    public ShooterData()
+    {
+        string dir = Folder();
         Directory.CreateDirectory(dir);
         db = new SqliteOrm(Path.Combine(dir, "shooter.db"));
         foreach (Type type in TABLES)

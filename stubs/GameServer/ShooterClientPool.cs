@@ -17,11 +17,7 @@ public class ShooterClientPool
 
     private ShooterClientPool()
     {
-        string dir = Environment.GetEnvironmentVariable(ShooterData.DATA_DIR);
-        if (string.IsNullOrEmpty(dir))
-        {
-            dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".shooter");
-        }
+        string dir = ShooterData.Folder();
         server = new ShooterServer(Path.Combine(dir, "pvp_server.txt"));
         idFile = Path.Combine(dir, "pvp_user.txt");
         if (File.Exists(idFile))
