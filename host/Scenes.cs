@@ -343,11 +343,7 @@ namespace Host
             Sprite("win_01_card03", win);
             Gains(win, "win_01");
 
-            Transform lose = Panel("lose_01panel", root).transform;
-            lose.gameObject.AddComponent<UIPanel>();
-            lose.gameObject.AddComponent<UIAnchor>();
-            lose.gameObject.AddComponent<TweenAnchor>().enabled = false;
-            lose.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            Transform lose = SlideIn(Panel("lose_01panel", root)).transform;
             Buttons(lose, "lose_01_btn01", "lose_01_btn02");
             Objectives(lose, "lose_01", false);
             Gains(lose, "lose_01");
@@ -361,6 +357,7 @@ namespace Host
                 Label(result + "_rank", panel);
                 Objectives(panel, result, false);
             }
+            SlideIn(GameObjectPool.Instance.Find("pvplose_01panel"));
 
             Transform levelup = Panel("levelup_01panel", root).transform;
             Buttons(levelup, "levelup_01_btn01");
@@ -384,6 +381,16 @@ namespace Host
             manager.AddComponent<ShooterUIManager>();
             manager.AddComponent<PlayingUIHandler>();
             BuildField();
+        }
+
+        /// <summary>A panel that slides and fades in (its tweens start stopped).</summary>
+        static GameObject SlideIn(GameObject panel)
+        {
+            panel.AddComponent<UIPanel>();
+            panel.AddComponent<UIAnchor>();
+            panel.AddComponent<TweenAnchor>().enabled = false;
+            panel.AddComponent<TweenAlpha>().enabled = false;
+            return panel;
         }
 
         static void Box(GameObject go, int layer, Vector3 size)
@@ -452,8 +459,6 @@ namespace Host
             soldier.rightInfo.handTrans = Go("RightHand", player.transform).transform;
             soldier.rightInfo.throwHandTrans = soldier.rightInfo.handTrans;
             soldier.weaponBack = Go("WeaponBack", player.transform).transform;
-            // The soldier starts with weapons[0] in hand.
-            soldier.weaponIndex = 0;
         }
 
         static void BuildTurret(GameObject root)

@@ -579,13 +579,16 @@ public class AICarrierController : AbsCarrierController, IAIInfo
                     {
                         // Any other action name is taken as a mission point name. If that cover is
                         // busy the trigger stays unfired and is tried again next frame. A name
-                        // that matches no point makes mp null.
+                        // that matches no cover fires the trigger with no move.
                         var mp = SingletonScript<MissionTerrain>.Instance.FindMissionPoint(trigger.actionName);
-                        var bl = mp.GetComponent<AbsBlindage>();
-                        if (bl != null && bl.IsAvailable)
+                        var bl = mp == null ? null : mp.GetComponent<AbsBlindage>();
+                        if (bl == null || bl.IsAvailable)
                         {
                             trigger.triggered = true;
-                            ChangeState(CombatantStateType.Goto, bl);
+                            if (bl != null)
+                            {
+                                ChangeState(CombatantStateType.Goto, bl);
+                            }
                         }
 
                         break;
@@ -611,7 +614,7 @@ public class AICarrierController : AbsCarrierController, IAIInfo
 
             targetBlindage.OnPreArrive(this);
 
-            ((AbsBlindage) targetBlindage).onItemEvent -= this.OnBlindageEvent;
+            ((AbsBlindage) targetBlindage).onItemEvent += this.OnBlindageEvent;
             var tb = (AbsBlindage) targetBlindage;
             blindage = tb;
             navMeshAgent.enabled = true;
@@ -665,7 +668,7 @@ public class AICarrierController : AbsCarrierController, IAIInfo
                 blindage.OnLeave(this);
             }
 
-            ((AbsBlindage) targetBlindage).onItemEvent -= this.OnBlindageEvent;
+            ((AbsBlindage) targetBlindage).onItemEvent += this.OnBlindageEvent;
             var tb = (AbsBlindage) targetBlindage;
             blindage = tb;
             // Patrol moves at a fixed slow speed and walks right up to the cover, unlike GotoC.

@@ -131,7 +131,7 @@ public class AIUavController : AICarrierController
 	 		//掩体处理即将移动
 			targetBlindage.OnPreArrive(this);
 
-			((AbsBlindage)targetBlindage).onItemEvent -= OnBlindageEvent;
+			((AbsBlindage)targetBlindage).onItemEvent += OnBlindageEvent;
 			AbsBlindage absBlindage = (AbsBlindage)targetBlindage;
 			blindage = absBlindage;
 

@@ -556,7 +556,7 @@ public abstract class AbsCombatantController : AbsItemController<CombatantStateT
 
 			targetBlindage.OnPreArrive(this);
 
-			((AbsBlindage)targetBlindage).onItemEvent -= OnBlindageEvent;
+			((AbsBlindage)targetBlindage).onItemEvent += OnBlindageEvent;
 
 			AbsBlindage absTargetBlindage = targetBlindage as AbsBlindage;
 

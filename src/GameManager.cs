@@ -549,10 +549,9 @@ public class GameManager : SingletonScript<GameManager>
             Singleton<GameContext>.Instance.st_mission_complete_all = 1;
         }
 
-        int time_left = (int)(playingSceneParam.missionInfo.time - Singleton<GameContext>.Instance.og_time_used);
+        int time_left = (int)(gameTimer.targetTime - Singleton<GameContext>.Instance.og_time_used);
         // A round finished with 1 to 5 seconds to spare counts toward st_time_left_min. The time
-        // is measured against the unscaled mission time, so on low-level devices, where the timer
-        // runs twice as long, this can go negative and not count.
+        // is measured against the round's timer, which runs twice as long on low-level devices.
         if (time_left <= 5 && time_left > 0)
         {
             Singleton<GameContext>.Instance.st_time_left_min++;
@@ -867,9 +866,11 @@ public class GameManager : SingletonScript<GameManager>
                 ((AbsCombatantController)inputController).behaviorTree.StopBt();
                 inputController.CanDrag = false;
 
-                // The bullet-time camera is only used on high-level devices and outside mission
-                // type 2. Every other case takes the direct kill in the else branch below.
-                if (playingSceneParam.missionInfo.type != 2 && SysInfoManager.IsSysLevelHigh)
+                // The bullet-time camera is only used on high-level devices, outside mission type
+                // 2, for the input controller with a weapon. Every other case takes the direct
+                // kill in the else branch below.
+                if (playingSceneParam.missionInfo.type != 2 && SysInfoManager.IsSysLevelHigh
+                    && (sourceItem is IInputController) && sourceCombatantController.weapon != null)
                 {
                     if ((sourceItem is IInputController) && sourceCombatantController.weapon != null)
                     {
@@ -984,8 +985,9 @@ public class GameManager : SingletonScript<GameManager>
                 }
                 else
                 {
-                    // This path covers low-level devices and mission type 2. The target is killed
-                    // at once, and the win is posted 1 second later with no slow-motion.
+                    // This path covers low-level devices, mission type 2 and every other shooter.
+                    // The target is killed at once, and the win is posted 1 second later with no
+                    // slow-motion.
                     bulleted = true;
                     IntOperator intOp = new IntOperator("CURRENT_HP", -atk * 1000, ValueType.Value, hit, true);
                     intOp.Operate(targetItem);

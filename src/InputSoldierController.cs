@@ -30,7 +30,7 @@ public class InputSoldierController : AbsSoldierController, IInputController
 
     public Transform weaponBack;
 
-    public int weaponIndex = 1;
+    public int weaponIndex = 0;
 
     #endregion
 
@@ -1011,9 +1011,13 @@ public class InputSoldierController : AbsSoldierController, IInputController
 
         yield return new WaitForSeconds(0.8f);
 
-        theSkill.srcPosition = this.selfTransform.position;
-        theSkill.dstPosition = hit.point;
-        theSkill.Start();
+        // With nothing aimed at there is no point to bomb, as the RPG does not fire then.
+        if (hit != null)
+        {
+            theSkill.srcPosition = this.selfTransform.position;
+            theSkill.dstPosition = hit.point;
+            theSkill.Start();
+        }
 
         TriggerSkill(theSkill);
         runningSkill = null;
@@ -1068,9 +1072,14 @@ public class InputSoldierController : AbsSoldierController, IInputController
 
         yield return new WaitForSeconds(0.3f);
 
-        GetAimHit(out hit);
-
-        SingletonScript<CameraAction>.Instance.SetCurrentAction(typeof(AimAction), hit.point);
+        if (GetAimHit(out hit))
+        {
+            SingletonScript<CameraAction>.Instance.SetCurrentAction(typeof(AimAction), hit.point);
+        }
+        else
+        {
+            SingletonScript<CameraAction>.Instance.SetCurrentAction(typeof(AimAction));
+        }
         ChangeWeapon(rpg);
 
         combatantAnimation.CrossFade(currentAnimInfo.rpgAnim);
@@ -1092,10 +1101,12 @@ public class InputSoldierController : AbsSoldierController, IInputController
                         theSkill.UpdateProjector(hit.point);
                     }
                 });
+            runningSkillDisposable = cd;
 
             yield return new WaitForSeconds(3.0f);
 
             cd.Dispose();
+            runningSkillDisposable = null;
 
             if (GetAimHit(out hit) && hit.distance < 100)
             {
@@ -1282,7 +1293,7 @@ public class InputSoldierController : AbsSoldierController, IInputController
     {
         AbsShooterHit hit = null;
         GetAimHit(out hit);
-        if (hit.distance > distance)
+        if (hit == null || hit.distance > distance)
         {
             var ray = Camera.main.ScreenPointToRay(GetAimScreenPosition());
             return ray.origin + ray.direction.normalized * distance;

@@ -54,8 +54,8 @@ public class MovingTask : AbsCoroutineTask
         Vector3 tempPosition = new Vector3();
         
         Transform targetTransform = target.transform;
-        // The loop ends once elapsed time reaches totalTime, so the last frame sits short of
-        // dstPosition rather than exactly on it; it also stops if the transform is destroyed.
+        // The loop ends once elapsed time reaches totalTime, and the object is then put on
+        // dstPosition; it also stops if the transform is destroyed.
         while (totalTime > currentTime && targetTransform!=null)
         {
             t = currentTime / totalTime;
@@ -92,6 +92,11 @@ public class MovingTask : AbsCoroutineTask
             Set(TaskKey.POSITION, tempPosition);
 
             yield return null;
+        }
+
+        if (targetTransform != null)
+        {
+            targetTransform.position = dstPosition;
         }
     }
 }

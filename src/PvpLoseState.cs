@@ -104,10 +104,10 @@ public class PvpLoseState : AbsShooterPanelCoroutineUIState
 				}
 			});
 
-		// Plays the slide-in and fade-in on lose_01panel from their start each time the panel
+		// Plays the slide-in and fade-in on pvplose_01panel from their start each time the panel
 		// opens.
-		TweenAnchor ts = GameObjectPool.Instance.FindComponent<TweenAnchor>("lose_01panel");
-		TweenAlpha ta = GameObjectPool.Instance.FindComponent<TweenAlpha>("lose_01panel");
+		TweenAnchor ts = GameObjectPool.Instance.FindComponent<TweenAnchor>("pvplose_01panel");
+		TweenAlpha ta = GameObjectPool.Instance.FindComponent<TweenAlpha>("pvplose_01panel");
 		ts.ResetToBeginning();
 		ts.enabled = true;
 		ta.ResetToBeginning();

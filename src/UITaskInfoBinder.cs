@@ -22,7 +22,11 @@ public class UITaskInfoBinder : AbsShooterNormalTask
 
     public override void OnProccess()
     {
-        // The name and description are set before the null check on taskInfo further down.
+        if (null == taskInfo)
+        {
+            return;
+        }
+
         NGUIRes.SetText(taskNameGo, taskInfo.name);
 
         NGUIRes.SetText(taskDescriptionGo, taskInfo.description);

@@ -165,7 +165,11 @@ public class MetaGameTests
         Assert.False(kill.isDone);
         context.st_enemy_killed_total = 35;
         Assert.True(kill.isDone);
-        Assert.Contains(kill, done);
+        Assert.Same(kill, Assert.Single(done));
+        // An unknown target type counts as relative.
+        kill.target_type = "";
+        context.st_enemy_killed_total = 40;
+        Assert.Equal("25/20", kill.GetProgressStr());
 
         context.st_mission_complete = 5;
         Assert.True(missions.isDone);
@@ -213,6 +217,15 @@ public class MetaGameTests
         Assert.True(info.IsAllTriggered());
         info.warningTime = 3.5f;
         Assert.Equal(AIInfo.ACTION_GRENADE, info.NextTrigger().actionName);
+
+        // A named event has no trigger here; the timed one beside it still comes.
+        AIInfo named = new AIInfo();
+        named.ai_event = "death,5";
+        named.ai_action = "mp_1,Patrol";
+        named.CalcAI();
+        Assert.True(named.IsAllTriggered());
+        named.generateTime = 5f;
+        Assert.Equal(AIInfo.ACTION_PATROL, named.NextTrigger().actionName);
 
         int generated = 0;
         info.CalcGen();

@@ -288,6 +288,47 @@ public class MissionTests
         Host.Player.Run(3f);
         Assert.Equal(2, ShooterData.Instance.GetItemInfo("skill_bomber").count);
         Assert.Equal(1, GameContext.Instance.og_bomber_used);
+
+        // The cover is destroyed under the soldier: he holds it no longer.
+        AbsBlindage cover = soldier.blindage;
+        cover.onItemEvent(cover, BlindageStateType.Die);
+        Assert.Null(soldier.blindage);
+    }
+
+    [Fact]
+    public void Skills_AimedAtTheSkyStillEndAndAnRpgStoppedEarlyLetsItsMarkerGo()
+    {
+        Game.Reset();
+        GameContext.Instance.player_skill1 = "skill_rpg";
+        GameContext.Instance.player_skill3 = "skill_bomber";
+        Play("m1_1");
+        Commander.Disable();
+        InputSoldierController soldier = Soldier;
+        Transform camera = GameObjectPool.Instance.Find("PlayerCamera").transform;
+        camera.localEulerAngles = new Vector3(-80f, 0f, 0f);
+        Game.Tap("war_01_item_02");
+        Host.Player.Run(3f);
+        Assert.Equal(1, GameContext.Instance.og_grenade_used);
+        Game.Tap("war_01_item_03");
+        Host.Player.Run(3f);
+        Assert.Equal(1, GameContext.Instance.og_bomber_used);
+        Game.Tap("war_01_item_01");
+        Host.Player.Run(5f);
+        Game.Tap("war_01_change_01");
+        Host.Player.Run(1f);
+        Assert.Equal("w_svd", soldier.weapon.weaponInfo.ID);
+
+        // Cut short by a move to the next cover, the RPG's marker no longer follows the aim.
+        RpgSkill rpg = (RpgSkill)soldier.skills[0];
+        Host.Player.Run(15f);
+        camera.LookAt(Enemies[0].transform.position);
+        Game.Tap("war_01_item_01");
+        Game.Tap("war_01_btn51");
+        Host.Player.Run(3f);
+        Vector3 marker = rpg.projector.transform.position;
+        camera.localEulerAngles = Vector3.zero;
+        Host.Player.Run(1f);
+        Assert.Equal(marker, rpg.projector.transform.position);
     }
 
     [Fact]

@@ -95,6 +95,9 @@ public class ResultTests
         Assert.Equal(150, context.player_exp);
         Assert.Equal("+75 [00ff00]+ 75[-]", Game.Text("lose_01_nub01"));
         Assert.Equal(1250, ShooterData.Instance.GetItemInfo("item01").count);
+        // A binder with no objective leaves the labels as they are.
+        new UITaskInfoBinder("lose_01_txt02", null, "lose_01_star02", null).OnProccess();
+        Assert.Equal("Sharpshooter", Game.Text("lose_01_txt02"));
     }
 
     /// <summary>A duel started from the PvP screen against the first opponent offered.</summary>
@@ -149,6 +152,7 @@ public class ResultTests
         ShooterUIManager.Instance.Next("STATE_PVP_LOSE");
         Host.Player.Run(0.2f);
         Assert.Equal("You Lose!", Game.Text("pvplose_01_rank"));
+        Assert.True(GameObjectPool.Instance.FindComponent<TweenAlpha>("pvplose_01panel").enabled);
         Assert.Equal((gold / 2).ToString(), Game.Text("pvplose_01_txt02"));
         Assert.False(GameObjectPool.Instance.FindComponent<UILabel>("pvplose_01_txt01").enabled);
         Assert.Equal(1000 + gold / 2, ShooterData.Instance.GetItemInfo("item01").count);

@@ -94,6 +94,18 @@ public class TurretAndEnemyTests
     }
 
     [Fact]
+    public void ScriptRows_APointNotInTheSceneFiresWithNoMove()
+    {
+        Game.Reset();
+        ShooterData.Instance.GetDataItem<AIInfo>("ai_2_1").ai_action = "mp_9,RpgSkill";
+        MissionTests.Play("m1_2");
+        Host.Player.Run(6f);
+        AICarrierController carrier = (AICarrierController)Enemy("carrier_1");
+        Assert.True(carrier.Info.IsAllTriggered());
+        Assert.Equal(new Vector3(-4f, 0f, 30f), carrier.transform.position);
+    }
+
+    [Fact]
     public void Death_ExplodesLeavesAWreckFreesTheCoverAndTheTargetWins()
     {
         MissionTests.Start("m1_3");

@@ -292,11 +292,15 @@ namespace Jalrinor.Excel
 			// Sized from aiEvents; when ai_event is set, aiEvents was set just above.
 			aiFlags = string.IsNullOrEmpty(ai_event)?null:new bool[aiEvents.Length];
 			// Triggers are built only when events and actions pair one to one; otherwise
-			// aiTriggers stays as before, which may be null.
+			// aiTriggers stays as before, which may be null. An event NewTrigger has no trigger
+			// for is left out.
 			if(aiEvents!=null && aiActions!=null && aiEvents.Length == aiActions.Length){
 				aiTriggers=new List<AbsAITrigger>();
 				for(int i=0;i<aiEvents.Length;i++){
-					aiTriggers.Add(NewTrigger(aiEvents[i],aiActions[i]));
+					AbsAITrigger trigger=NewTrigger(aiEvents[i],aiActions[i]);
+					if(trigger!=null){
+						aiTriggers.Add(trigger);
+					}
 				}
 			}
 

@@ -160,7 +160,8 @@ namespace Jalrinor.Excel
 			// made after the reset.
 			init_value= (int) GameContext.Instance.GetValue(target_key);
 			current_value=init_value;
-			// Registers again on every reset, with no matching unregister here.
+			// The listener of the day before is dropped first, so each reset leaves one.
+			GameContext.Instance.UnregisterKvListener<int>(target_key,OnChange);
 			Register();
 			SingletonScript<ThreadHandler>.Instance.Run(()=>ShooterData.Instance.Update<DailyChallengeInfo>(this));
 		}
@@ -173,8 +174,9 @@ namespace Jalrinor.Excel
 			switch(target_type){
 				case TYPE_RELATIVE:
 				case TYPE_ABS:
-				// Absolute and relative types follow the raw value; max never goes down, so a drop
-				// in the key keeps the best value.
+				default:
+				// Absolute and relative types, and an unknown type as isDone takes it, follow the
+				// raw value; max never goes down, so a drop in the key keeps the best value.
 				current_value=newValue;
 				break;
 				case TYPE_MAX:
